@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class CBackgroundUI : MonoBehaviour {
+	void Start () 
+	{
+	}
+	
+	void Update () 
+	{
+	}
+	//------------------------------------------------------------------------------
+}
