@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.Purchasing;
+
+/// <summary>
+/// In-app purchase of the shop's cash products (store ids 7-12, index = id - 7). The store's
+/// answer ends in the shop dialog: paid in InAppSuccess, anything else in InAppFail.
+/// </summary>
+public class CUnityIAPHelper : MonoBehaviour
+{
+	// 구매중인 상점 아이템 id (CShopDlg가 설정)
+	public static int ItemAssId = 0;
+
+	private string[] m_sProductIds = new string[] { "dia30", "dia50", "dia100", "dia300", "dia500", "dia1000" };
+
+	//------------------------------------------------------------------------------
+	public void BuyConsumable(int index)
+	{
+		BillingStore.Purchase(m_sProductIds[index], OnPurchased, OnPurchaseFailed);
+	}
+
+	void OnPurchased(string sProductId)
+	{
+		Debug.Log("[IAP] paid " + sProductId + " (store id " + ItemAssId + ")");
+		CSingletonObj<CGameMgr>.Inst.GetMainScene().GetShopDlg().InAppSuccess();
+	}
+
+	void OnPurchaseFailed(string sProductId, string sReason)
+	{
+		Debug.Log("[IAP] failed " + sProductId + " : " + sReason);
+		CSingletonObj<CGameMgr>.Inst.GetMainScene().GetShopDlg().InAppFail();
+	}
+	//------------------------------------------------------------------------------
+}
