@@ -73,7 +73,7 @@ public class CHudHeaderUI : MonoBehaviour
     public void PrintMissionScoreValue ()
     {
         // Also refreshes the item counts, since both change with score.
-        m_MissionValues.PrintMissionValue(isRefresh: true);
+        m_MissionValues.PrintMissionValue(bShowFallAnimalToutchNum: true);
         m_FieldItemSlot.PrintItemCount();
     }
 

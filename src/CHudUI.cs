@@ -82,7 +82,7 @@ public class CHudUI : CBaseUI
         // Slots are filled from the game info here, so that info must exist before Start.
         m_kInGameSlotUI.Initialize(this);
         m_TileScrollPointer.Initialize();
-        m_PauseDlg.Show(isShow: false);
+        m_PauseDlg.Show(bShow: false);
         m_AniReayStart.Show(IsVisible: true);
     }
 
@@ -229,7 +229,7 @@ public class CHudUI : CBaseUI
 
         CSingletonObj<CGameMgr>.Inst.GameInfo.IsUseFlag = m_UseFlagToggleOn.value;
 
-        CSingleton<CSoundMgr>.Inst.SetSFX((int)CSoundMgr.eSFX.BTN_SWITCH);
+        CSingleton<CSoundMgr>.Inst.SetSFX((int)ESFX.BTN_SWITCH);
 
         ///----------
         /// 타일에 FLAG ON 모드 알림 tooltip 표시하고 있는 도중에 눌렀을때
@@ -275,6 +275,6 @@ public class CHudUI : CBaseUI
         // unless the time scale is changed.
         yield return new WaitForSeconds(delay);
         CGameScene          m_kGameScene    = CSingletonObj<CGameMgr>.Inst.GetGameScene();
-        m_kGameScene.GamePlayFSM.SetState((int)CGameScene.EGamePlayState.GAME_PLAY);
+        m_kGameScene.GamePlayFSM.SetState((int)CGamePlayFSM.EPLAYSTATE.eGAMMING);
     }
 }

@@ -65,7 +65,7 @@ public class CResultContinueDlg : CDialogUI
 		CloseUI();
 
 		int cash = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash;
-		int nItemStringId = (int)EITEMTYPE.eRestoreHeart;
+		int nItemStringId = (int)CAssMgr.EASSET_SHOP_ID.CONTINUE;
 		CAssStore kAssStore = CSingletonObj<CAssMgr>.Inst.GetAssStore (nItemStringId);
 
 		// 원인 제공자 리다이렉트
@@ -96,7 +96,7 @@ public class CResultContinueDlg : CDialogUI
     
     void CallBackMsgBox_ShortOfCash(_MsgBoxUI.EBTNTYPE eType)
     {
-        if (eType == _MsgBoxUI.EBTNTYPE.BTN_OK)
+        if (eType == _MsgBoxUI.EBTNTYPE.OK)
         {
             CResultUI kResultUI = GetComponentInParent<CResultUI>();
             kResultUI.m_ShopDlg.OpenUI();

@@ -103,7 +103,7 @@ public class CStageUI : CDialogUI
             CSingletonObj<CGameMgr>.Inst.IsClicked = true;
             CSingletonObj<CGameMgr>.Inst.GetMainScene().GetScrollLimit().LockScroll();
             string sMsg = _STR.GetString(186);
-            m_MsgBox1 = _DEF.CreateMsgBox(_MsgBoxUI.EBTNTYPE.Ok, sMsg, CSingletonObj<CGameMgr>.Inst.GetMainScene().transform, ClickMsgBoxUpdate);
+            m_MsgBox1 = _DEF.CreateMsgBox(_MsgBoxUI.EBTNTYPE.OK, sMsg, CSingletonObj<CGameMgr>.Inst.GetMainScene().transform, ClickMsgBoxUpdate);
             return;
         }
 
@@ -125,7 +125,7 @@ public class CStageUI : CDialogUI
             else
             {
                 string sMsg = _STR.GetString(187);
-                m_MsgBox1 = _DEF.CreateMsgBox(_MsgBoxUI.EBTNTYPE.Ok, sMsg, CSingletonObj<CGameMgr>.Inst.GetMainScene().transform, ClickMsgBox);
+                m_MsgBox1 = _DEF.CreateMsgBox(_MsgBoxUI.EBTNTYPE.OK, sMsg, CSingletonObj<CGameMgr>.Inst.GetMainScene().transform, ClickMsgBox);
             }
         }
     }

@@ -23,7 +23,7 @@ public class ScTitleUI : MonoBehaviour
 			CSingletonObj<CGameMgr>.Inst.Initialize();
 		}
 
-		CSingleton<CSoundMgr>.Inst.SetBGM( (int)SNDELEMENT_BGM.SE_TITLE );
+		CSingleton<CSoundMgr>.Inst.SetBGM( (int)CSoundMgr.EBGMID.SE_TITLE );
 
 		mylog.Log("Unity SctitleUI","PlayGamePlatform Acitve...1");
 		// m_bUseLoginDlg is only set here, so the start button always goes through Play Games
@@ -123,7 +123,7 @@ public class ScTitleUI : MonoBehaviour
 	//------------------------------------------------------------------------------
 	public void Callback_MsgBoxLogin( _MsgBoxUI.EBTNTYPE eType )
 	{
-		if ( eType == _MsgBoxUI.EBTNTYPE.EBTN_OK ) 
+		if ( eType == _MsgBoxUI.EBTNTYPE.OK ) 
 		{
 			CSingleton<CGPGMgr>.Inst.LogInGPGS();
 		}
