@@ -306,12 +306,12 @@ public class CFallAnimalMgr
 			CTileNo kTileInfo = mapInfo.GetTileInfo(kAnimal.m_xTilePos, kAnimal.m_yTilePos);
 			// Only a normal, undimmed tile harms the animal; a shield item is spent first, then a
 			// shield pet, otherwise the animal dies.
-			if (kTileInfo != null && kTileInfo.TileType == (int)CTileNo.ETILETYPE.eNormal && kTileInfo.TileState != (int)CTileNo.ETILESTATE.eDimmed)
+			if (!kAnimal.m_isDead && kTileInfo != null && kTileInfo.TileType == (int)CTileNo.ETILETYPE.eNormal && kTileInfo.TileState != (int)CTileNo.ETILESTATE.eDimmed)
 			{
                 if (gameInfo.IsExistShieldItem() == true)
                 {
                     CTileUI kTileUI = mapUI.GetTileUI(kAnimal.m_xTilePos, kAnimal.m_yTilePos);
-                    mapUI.OnOutItemUsed(gameInfo.FindOutItem(CItem.EOUTITEM.SHIELD), kTileUI, false);
+                    mapUI.OnOutItemUsed(gameInfo.FindOutItem((int)CItem.EOUTITEM.SHIELD), kTileUI, false);
                 }
                 else if (gameInfo.IsExistShieldPet() == true)
                 {
@@ -324,7 +324,7 @@ public class CFallAnimalMgr
                 {
 					kAnimal.m_isDead = true;
 					
-		            int iMisionIdx = (int)CMission.EMISSIONTYPE.eFallAnimal;
+		            int iMisionIdx = (int)CAssMissionCondition.ETYPE.eAliveAnimal;
 		            // The mission value drops only when the remaining alive count cannot cover it,
 		            // which also blocks continuing.
 		            if (m_nAliveAnimal <= missionInfo.m_kMissionValues[iMisionIdx].nValue)

@@ -245,7 +245,7 @@ public class CGameMgr : CSingletonObj<CGameMgr>
     {
         CAssItem kAssItem = kItem.GetAssetItem();
         int iValue = 1;
-        MissionInfo.AddMissionValue((int)CAssMission.EMissionType.eMission_TouchCount, iValue);
+        MissionInfo.AddMissionValue((int)CAssMissionCondition.ETYPE.eTouchCount, iValue);
         GameInfo.RemoveFieldItem(kItem);
         return true;
     }
@@ -254,7 +254,7 @@ public class CGameMgr : CSingletonObj<CGameMgr>
     {
         CAssItem kAssItem = kItem.GetAssetItem();
         int iValue = kAssItem.m_nItemValue;
-        MissionInfo.AddMissionValue((int)CAssMission.EMissionType.eMission_ReSourcesMax, iValue);
+        MissionInfo.AddMissionValue((int)CAssMissionCondition.ETYPE.eTouchCount, iValue);
         GameInfo.RemoveFieldItem(kItem);
         return true;
     }
@@ -283,7 +283,7 @@ public class CGameMgr : CSingletonObj<CGameMgr>
         CItem kAssItemKey = MissionInfo.GetFieldSaveItem(11);
         if( kAssItemKey != null && kAssItemKey.m_nCount >= 1)
         {
-            MissionInfo.AddMissionValue((int)CAssMission.EMissionType.eMission_Item, 1);
+            MissionInfo.AddMissionValue((int)CAssMissionCondition.ETYPE.eOpenBox, 1);
             kAssItemKey.m_nCount--;
 
             GameInfo.RemoveFieldItem(kItem);
@@ -340,7 +340,7 @@ public class CGameMgr : CSingletonObj<CGameMgr>
         CAssItem kAssItem = kItem.GetAssetItem();
         int iValue = kAssItem.m_nItemValue;
         MissionInfo.AddMissionSaveGold(iValue);
-        MissionInfo.AddMissionValue((int)CAssMission.EMissionType.eMission_TouchCount, 1);
+        MissionInfo.AddMissionValue((int)CAssMissionCondition.ETYPE.eTouchCount, 1);
         GameInfo.RemoveFieldItem(kItem);
         return true;
     }
@@ -403,6 +403,11 @@ public class CGameMgr : CSingletonObj<CGameMgr>
     {
         CSingleton<CServerConn>.Inst.m_ServerkAdapter.RequestToServer_GameResult();
     }
+
+    public enum EINFO
+    {
+        eMAX_STAGE = 20,    // 월드당 스테이지 수
+    };
 
     public enum EITEMPOSTYPE
     {

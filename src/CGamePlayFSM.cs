@@ -16,6 +16,14 @@ public class CGamePlayFSM : CFSM
     
     protected float m_fPlayTime;
 
+    public enum EPLAYSTATE
+    {
+        eREADY = 0,
+        eGAMMING,
+        eERSULT,
+        eFORCE_TUTORIAL,
+    }
+
     public CGamePlayFSM()
     {
 

@@ -151,7 +151,7 @@ public class CGameScene : MonoBehaviour
 
     protected void Callback_GoToMain(_MsgBoxUI.EBTNTYPE eType)
     {
-        if (eType == _MsgBoxUI.EBTNTYPE.BT_OK)
+        if (eType == _MsgBoxUI.EBTNTYPE.OK)
         {
             CSingletonObj<_MsgBoxUI>.Inst.m_MsgBoxUI.CloseUI(false);
             CGameMgr.Inst.GameInfo.IsRestart = false;
@@ -188,11 +188,11 @@ public class CGameScene : MonoBehaviour
 		
         if (CGameMgr.Inst.GameInfo.IsForceTuto == true)
         {
-            m_kPlayFSM.SetState((int)CGamePlayFSM.EGAMEPLAYSTATE.eFORCE);
+            m_kPlayFSM.SetState((int)CGamePlayFSM.EPLAYSTATE.eFORCE_TUTORIAL);
         }
         else
         {
-            m_kPlayFSM.SetState((int)CGamePlayFSM.EGAMEPLAYSTATE.eSTART);
+            m_kPlayFSM.SetState((int)CGamePlayFSM.EPLAYSTATE.eREADY);
         }
     }
 	
@@ -217,7 +217,7 @@ public class CGameScene : MonoBehaviour
 	{
         yield return new WaitForSeconds(fDelay);
 	
-        CItemSlotUI kItemSlotUI = HudUI.m_kInGameSlotUI.GetItemSlotUI(CGameInfo.EITEMSLOT.eSlot2);
+        CItemSlotUI kItemSlotUI = HudUI.m_kInGameSlotUI.GetItemSlotUI(CGameInfo.EITEMSLOT.SLOT_2);
         kItemSlotUI.SetChecked(!kItemSlotUI.IsChecked());
 	}
 	
@@ -234,7 +234,7 @@ public class CGameScene : MonoBehaviour
 
 		// Cash is deducted here with no balance check at this point.
 		CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash -= assContinue.m_nPrice;
-		GamePlayFSM.SetState((int)CGamePlayFSM.EGAMEPLAYSTATE.eREADY);
+		GamePlayFSM.SetState((int)CGamePlayFSM.EPLAYSTATE.eREADY);
 
 		CGameMgr.Inst.MapInfo.RestoreForContinueGame();
 		CGameMgr.Inst.GameInfo.RestoreForContinueGame();

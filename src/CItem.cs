@@ -3,6 +3,20 @@
 /// </summary>
 public class CItem
 {
+    // 게임 밖에서 가지고 들어오는 아이템 id
+    public enum EOUTITEM
+    {
+        COMBO_DEFENCE = 1,
+        SHIELD = 6,
+    }
+
+    // CAssItem.m_nFieldSaveFlag 값: eSAVE 는 필드에서 얻어 모아두는 아이템(열쇠, 깃발, 벽제거)
+    public enum EFIELDITEM
+    {
+        eNONE = 0,
+        eSAVE = 1,
+    }
+
     public int m_iType;
     public int m_iID;
     public int m_nCount;

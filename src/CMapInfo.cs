@@ -120,7 +120,7 @@ public class CMapInfo
 	{
 		CGameInfo info = CSingletonObj<CGameMgr>.Inst.GameInfo;
 		CAssMission tAssMission = info.GetCurAssetMission();
-		if (tAssMission.m_nMissionType == (int)CAssMission.EMISSIONTYPE.eNormal)
+		if (tAssMission.m_nMissionType == (int)CAssMission.EMISSIONTYPE.eNone)
 			return false;
 
 		int nGoalItemCount = tAssMission.m_kAppearItemIds.Count;
@@ -526,7 +526,7 @@ public class CMapInfo
 			// Unstick
 			kTileNo.TileState = (int)CTileNo.ETILESTATE.eClosed;
 			kGameInfo.AddUsedFlagCount (-1, bMine, kTileNo.m_iNo);
-			kMissionInfo.AddFieldSaveItem ((int)CAssMission.EMISSIONTYPE.eSelfFlag, 1);
+			kMissionInfo.AddFieldSaveItem (CMissionInfo.DITEMID_FLAG, 1);
 			kMissionInfo.AddOpenedTileCount (-1);
 		} else {
 			if (kGameInfo.ModFlagCount <= 0)
@@ -534,7 +534,7 @@ public class CMapInfo
 			
 			kTileNo.TileState = (int)CTileNo.ETILESTATE.eFlaged;
 			kGameInfo.AddUsedFlagCount (1, bMine, kTileNo.m_iNo);
-			kMissionInfo.AddFieldSaveItem ((int)CAssMission.EMISSIONTYPE.eSelfFlag, -1);
+			kMissionInfo.AddFieldSaveItem (CMissionInfo.DITEMID_FLAG, -1);
 			kMissionInfo.AddOpenedTileCount (1);
 		}
 		return true;

@@ -276,12 +276,12 @@ public class CMapUI : CSimpleScrollUI
 		}
 		else
 		{
-			if(kTileUI.TileInfo.TileState == EN_TILE_STATE.topClosed
-				|| kTileUI.TileInfo.TileState == EN_TILE_STATE.topOpenAndStick)
+			if(kTileUI.TileInfo.TileState == (int)CTileNo.ETILESTATE.eClosed
+				|| kTileUI.TileInfo.TileState == (int)CTileNo.ETILESTATE.eFlaged)
 			{
 				OnTileClick_ClosedBlock(kTileUI);
 			}
-			else if(kTileUI.TileInfo.TileState == EN_TILE_STATE.topOpenAndEmpty)
+			else if(kTileUI.TileInfo.TileState == (int)CTileNo.ETILESTATE.eOpened)
 			{
 				OnTileClick_Emptyed(kTileUI);
 			}
@@ -296,13 +296,13 @@ public class CMapUI : CSimpleScrollUI
 
 	private void Callback_SetGameResult()
 	{
-		m_kGameScene.GamePlayFSM.SetState((int)CGamePlayFSM.EN_GAME_STATE.result);
+		m_kGameScene.GamePlayFSM.SetState((int)CGamePlayFSM.EPLAYSTATE.eERSULT);
 	}
 
 	private void OnTileClick_ClosedBlock(CTileUI kTileUI)
 	{
 		CTileNo kTileNo = kTileUI.TileInfo;
-		if(kTileNo.TileState == EN_TILE_STATE.topOpenAndStick)
+		if(kTileNo.TileState == (int)CTileNo.ETILESTATE.eFlaged)
 		{
 			DoStickFlagUI(kTileUI, false);
 			
@@ -320,7 +320,7 @@ public class CMapUI : CSimpleScrollUI
 			// In flag mode a closed tile gets a flag instead of being opened.
 			if(!GameInfo.IsUseFlag)
 			{
-				if(kTileNo.TileType == EN_TILE_TYPE.type_Number)
+				if(kTileNo.TileType == (int)CTileNo.ETILETYPE.eNormal)
 				{	
 					List<CTileNo> listCrashedTileNos = new List<CTileNo>();
 					CSingletonObj<CGameMgr>.Inst.MapInfo.DoCrashTileBlock(kTileNo, ref listCrashedTileNos);
@@ -352,7 +352,7 @@ public class CMapUI : CSimpleScrollUI
 					
 					SetAddTouchCount(1);
 				}
-				else if(kTileNo.TileType == EN_TILE_TYPE.type_Mine)
+				else if(kTileNo.TileType == (int)CTileNo.ETILETYPE.eMine)
 				{
                     // A shield is used up instead of triggering the mine. The tap then returns
                     // early, so it is not counted as a touch.
@@ -389,7 +389,7 @@ public class CMapUI : CSimpleScrollUI
 			}
 			
 			//플레그 나쁜 벽 제거 한방
-			if(kTileNo.TileType == EN_TILE_TYPE.type_Wall)
+			if(kTileNo.TileType == (int)CTileNo.ETILETYPE.eWall)
 			{
 				ProcessWallRemoverItem(ref kTileUI, ref kTileNo);
 			}
@@ -418,7 +418,7 @@ public class CMapUI : CSimpleScrollUI
 			}
 		}
 
-        if (kTileUI.TileInfo.TileType == EN_TILE_TYPE.type_Wall)
+        if (kTileUI.TileInfo.TileType == (int)CTileNo.ETILETYPE.eWall)
 		{
 			bMissionResetType = true;
 		}
@@ -447,8 +447,8 @@ public class CMapUI : CSimpleScrollUI
 			kWallRemover.m_nCount--;
 			CSingletonObj<CGameMgr>.Inst.MissionInfo.AddOpenedTileCount(1);
 			
-			kTileNo.TileType = EN_TILE_TYPE.type_Number;
-			kTileNo.TileState = EN_TILE_STATE.topOpenAndEmpty;
+			kTileNo.TileType = (int)CTileNo.ETILETYPE.eNormal;
+			kTileNo.TileState = (int)CTileNo.ETILESTATE.eOpened;
 			CSingleton<CSoundMgr>.Inst.SetSFX(25);
 		}
 		else
@@ -478,7 +478,7 @@ public class CMapUI : CSimpleScrollUI
 	public void OnTileClick_Emptyed(CTileUI kTileUI)
 	{
 		CTileNo kTileNo = kTileUI.TileInfo;
-		if(kTileNo.TileType != EN_TILE_TYPE.type_Number)
+		if(kTileNo.TileType != (int)CTileNo.ETILETYPE.eNormal)
 		{
 			return;
 		}
@@ -574,7 +574,7 @@ public class CMapUI : CSimpleScrollUI
 			for(int i = 0; i < rCrashedTileNos.Count; i++)
 			{
 				CTileNo kCrashedTileNo = rCrashedTileNos[i];
-				if(kCrashedTileNo.TileType == EN_TILE_TYPE.type_Mine)
+				if(kCrashedTileNo.TileType == (int)CTileNo.ETILETYPE.eMine)
 				{
 					kMineTileUI = GetTileUI(kCrashedTileNo.m_x, kCrashedTileNo.m_y);
 					OnOutItemUsed(GameInfo.FindOutItem(6), kMineTileUI);
@@ -630,7 +630,7 @@ public class CMapUI : CSimpleScrollUI
 				
 				CTileUI	kTileUI = m_listTile[nTileY][nTileX];
 				CTileNo	kTileNo = kTileUI.TileInfo;
-				if(kTileNo.TileType == EN_TILE_TYPE.type_Wall)
+				if(kTileNo.TileType == (int)CTileNo.ETILETYPE.eWall)
 				{
 					kTileUI.PrintTile(false);
 				}
@@ -844,7 +844,7 @@ public class CMapUI : CSimpleScrollUI
 			if(!bFree)
 			{
 				CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash -= kAssStore.m_nPrice;				
-				CSingletonObj<CGameMgr>.Inst.SendToServer_InGameItemUse(EN_SLOT_ITEM.EN_SLOT_ITEM_Binoculars);
+				CSingletonObj<CGameMgr>.Inst.SendToServer_InGameItemUse((int)CGameInfo.EITEMSLOT.SLOT_1);
 			}
 			
 			CTileNo kTileNo = kTileUI.TileInfo;
@@ -886,7 +886,7 @@ public class CMapUI : CSimpleScrollUI
 			if(!bFree)
 			{
 				CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash -= kAssStore.m_nPrice;				
-				CSingletonObj<CGameMgr>.Inst.SendToServer_InGameItemUse(EN_SLOT_ITEM.EN_SLOT_ITEM_SuperBinoculars);
+				CSingletonObj<CGameMgr>.Inst.SendToServer_InGameItemUse((int)CGameInfo.EITEMSLOT.SLOT_2);
 			}
 			
 			CTileNo kTileNo = kTileUI.TileInfo;
@@ -945,7 +945,7 @@ public class CMapUI : CSimpleScrollUI
 		}
 		
 		int iCurState = (int)m_kGameScene.GamePlayFSM.GetCurStateIndex();
-		if(iCurState == (int)CGamePlayFSM.EN_GAME_STATE.play || iCurState == (int)CGamePlayFSM.EN_GAME_STATE.play_endless)
+		if(iCurState == (int)CGamePlayFSM.EPLAYSTATE.eGAMMING || iCurState == (int)CGamePlayFSM.EPLAYSTATE.eFORCE_TUTORIAL)
 		{
 			return true;
 		}
@@ -1077,10 +1077,10 @@ public class CMapUI : CSimpleScrollUI
 		
 		switch(kItem.m_iType)
 		{
-		case CItem.EITEM_TYPE.eITEM_TYPE_COMBODEFENCE:	OnOutItemUsed_DefenceComobFailed(kItem, kTileUI);	break;
-		case CItem.EITEM_TYPE.eITEM_TYPE_INCREASESCOR:	OnOutItemUsed_IncreaseScore(kItem, kTileUI);		break;
-		case CItem.EITEM_TYPE.eITEM_TYPE_ATTACKDEFENCE:	OnOutItemUsed_Shield(kItem, kTileUI);				break;
-		case CItem.EITEM_TYPE.eITEM_TYPE_COMBO10:		OnOutItemUsed_ComobStart10(kItem, kTileUI);			break;
+		case (int)CAssItem.EItemType.eItem_DefenceComobFailed:	OnOutItemUsed_DefenceComobFailed(kItem, kTileUI);	break;
+		case (int)CAssItem.EItemType.eItem_IncreaseScore:	OnOutItemUsed_IncreaseScore(kItem, kTileUI);		break;
+		case (int)CAssItem.EItemType.eItem_Shield:	OnOutItemUsed_Shield(kItem, kTileUI);				break;
+		case (int)CAssItem.EItemType.eItem_ComobStart10:		OnOutItemUsed_ComobStart10(kItem, kTileUI);			break;
 		}
 		
 		return true;
@@ -1123,7 +1123,7 @@ public class CMapUI : CSimpleScrollUI
 	void CallBackMsgBox_ShortOfCashSlotItem(_MsgBoxUI.EBTNTYPE eType)
 	{
 		// yes
-		if(eType == _MsgBoxUI.EBTNTYPE.eOk)
+		if(eType == _MsgBoxUI.EBTNTYPE.OK)
 		{
 			m_kGameScene.ResultUI.m_ShopDlg.OpenUI();
 		}

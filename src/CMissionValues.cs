@@ -295,7 +295,7 @@ public class CMissionValues : CBaseUI
 
         // The touch counter shows only for no-map stages and only when the caller asks for it;
         // otherwise it is hidden.
-        if (kAssMission.m_nMissionType == (int)CGameStageRuleMgr.EMISSION_TYPE.eNoMap &&
+        if (kAssMission.m_nMissionType == (int)CAssMission.EMISSIONTYPE.eFallAnimal &&
             bShowFallAnimalToutchNum == true)
         {
             CGameScene kGameScene = CSingletonObj<CGameMgr>.Inst.GetGameScene();
@@ -350,8 +350,8 @@ public class CMissionValues : CBaseUI
 
         CAssMission.STypeValue kType = kAssMission.m_kConditions[0];
 
-        if (kType.iType == (int)CMissionInfo.EMISSION_TYPE.eNoMapSingleTouch ||
-            kType.iType == (int)CMissionInfo.EMISSION_TYPE.eNoMapMultiTouch)
+        if (kType.iType == (int)CAssMissionCondition.ETYPE.eAliveAnimal ||
+            kType.iType == (int)CAssMissionCondition.ETYPE.eTouchCount)
         {
             m_Element1.ShowValue(false);
             m_Element1.ShowSubValue(true);
@@ -375,8 +375,8 @@ public class CMissionValues : CBaseUI
         }
 
         CAssMission.STypeValue kType = kAssMission.m_kConditions[1];
-        if (kType.iType == (int)CMissionInfo.EMISSION_TYPE.eNoMapSingleTouch ||
-           kType.iType ==  (int)CMissionInfo.EMISSION_TYPE.eNoMapMultiTouch)
+        if (kType.iType == (int)CAssMissionCondition.ETYPE.eAliveAnimal ||
+           kType.iType ==  (int)CAssMissionCondition.ETYPE.eTouchCount)
         {
             m_Element2.ShowValue(false);
             m_Element2.ShowSubValue(true);

@@ -90,24 +90,25 @@ public class CResultSuccessDlg : CDialogUI
         // 펫 추가되는 스킬처리.
         if(kGameInfo.IsExistScoreIncreaseItem())
         {
-            CItem kItem = kGameInfo.FindOutItemByType((int)EITEMTYPE.eIncreaseScore);
+            CItem kItem = kGameInfo.FindOutItemByType((int)CAssItem.EItemType.eItem_IncreaseScore);
             CAssItem kItemAss = kItem.GetAssetItem();
             nAddScoreValue = kItemAss.m_nItemValue;
         }
 
-        // Score bonuses from the item and the pet are added together. The total is only displayed
-        // here and does not change nScore.
+        // Score bonuses from the item and the pet are added together, and the total percent is
+        // added to nScore below.
         if(kGameInfo.IsExistScoreIncreasePet())
         {
-            nAddScoreValue += kGameInfo.SelectedPetInfo.GetSkillValue(EITEMTYPE.eIncreaseScore);
+            nAddScoreValue += kGameInfo.SelectedPetInfo.GetItemValue((int)CAssItem.EItemType.eItem_IncreaseScore);
         }
+        nScore += nScore * nAddScoreValue / 100;
 
         int nAddItemGold = 0;
         if(kGameInfo.IsExistGoldIncreasePet())
         {
-            nAddGoldValue = kGameInfo.SelectedPetInfo.GetSkillValue(EITEMTYPE.eGoldIncrease);
+            nAddGoldValue = kGameInfo.SelectedPetInfo.GetItemValue((int)CAssItem.EItemType.eItem_GoldIncrease);
             // The pet's extra gold is worked out from the base gold before it is added in.
-            nAddItemGold = kGameInfo.OnUsePetItemFunc((int)EITEMTYPE.ePSkill_GoldIncrease, nAddGold);
+            nAddItemGold = kGameInfo.OnUsePetItemFunc((int)CAssItem.EItemType.eItem_GoldIncrease, nAddGold);
         }
 
         // Play Animation

@@ -1,5 +1,11 @@
 using UnityEngine;
 
+public enum EGAMERESULT
+{
+    eSuccess,
+    eFailed,
+}
+
 public class CResultUI : CDialogUI
 {
     public CResultSuccessDlg m_ResultSuccessDlg;
@@ -43,13 +49,17 @@ public class CResultUI : CDialogUI
 		// 게임 성공
 		if(eResult == EGAMERESULT.eSuccess)
 		{
-			CSingleton<CSoundMgr>.Inst.SetSFX((int)CSoundMgr.ESFX_TYPE.eClear);
+			CSingleton<CSoundMgr>.Inst.SetSFX((int)ESFX.eClear);
 			m_ResultSuccessDlg.OpenUI();
 		}
 		else
 		{// 실패 - Exit or Continue
-			CSingleton<CSoundMgr>.Inst.SetSFX((int)CSoundMgr.ESFX_TYPE.eFail);
-			m_ResultFailedDlg.OpenUI();
+			CSingleton<CSoundMgr>.Inst.SetSFX((int)ESFX.eFail);
+			// 지뢰로 끝났고 이어하기가 막히지 않았으면 이어하기를 권한다
+			if(CSingletonObj<CGameMgr>.Inst.GameInfo.IsMineCrashed && !CSingletonObj<CGameMgr>.Inst.MissionInfo.IsNotContinued)
+				m_ResultContinueDlg.OpenUI();
+			else
+				m_ResultFailedDlg.OpenUI();
 		}
     }
 

@@ -154,13 +154,13 @@ public class CTileUI : MonoBehaviour
         {
             HideAll();
             m_AniPlayer.Show(false);
-            if (m_kTile.TileType == (int)TType.MINE )
+            if (m_kTile.TileType == (int)CTileNo.ETILETYPE.eMine )
             {
                 ShowImageMine( true );
             }
             // In the test view any tile that is not NOMASK shows its number sprite, mines
             // included.
-            if( m_kTile.TileType == (int)TType.NOMASK )
+            if( m_kTile.TileType == (int)CTileNo.ETILETYPE.eWall )
             {
                 ShowImageTileBlock( true );
                 ShowImageWall( true );
@@ -178,7 +178,7 @@ public class CTileUI : MonoBehaviour
         else
         {
             // NOMASK tiles always draw as block plus wall and ignore their state.
-            if( m_kTile.TileType == (int)TType.NOMASK )
+            if( m_kTile.TileType == (int)CTileNo.ETILETYPE.eWall )
             {		
                 HideAll();
                 m_AniPlayer.Show(false);
@@ -188,12 +188,12 @@ public class CTileUI : MonoBehaviour
             else
             {
                 // A state other than CLOSED, OPENED, FLAG or MINE leaves the sprites as they were.
-                if( m_kTile.TileState == (int) TStateType.CLOSED ) 
+                if( m_kTile.TileState == (int)CTileNo.ETILESTATE.eClosed ) 
                 {
                     HideAll();
                     ShowImageTileBlock( true );
                 }
-                else if( m_kTile.TileState == (int) TStateType.OPENED ) 
+                else if( m_kTile.TileState == (int)CTileNo.ETILESTATE.eOpened ) 
                 {
                     HideAll();
                     ShowTextNumber( true );
@@ -202,13 +202,13 @@ public class CTileUI : MonoBehaviour
                         ShowImageItemObj( true );
                     }
                 }
-                else if( m_kTile.TileState == (int) TStateType.FLAG ) 
+                else if( m_kTile.TileState == (int)CTileNo.ETILESTATE.eFlaged ) 
                 {
                     HideAll();
                     ShowImageTileBlock( true );
                     ShowImageFlag( true );
                 }
-                else if( m_kTile.TileState == (int) TStateType.MINE ) 
+                else if( m_kTile.TileState == (int)CTileNo.ETILESTATE.eSighted ) 
                 {
                     HideAll();
                     ShowImageMine( true );
