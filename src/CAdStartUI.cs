@@ -28,7 +28,7 @@ public class CAdStartUI : CBaseUI
 
 	public void OnClick_AdStart()
 	{
-        CSingleton<CSoundMgr>.Inst.SetSFX( (int)SNDELEMENT_SFX.SE_READY_TO_ADREWARD );
+        CSingleton<CSoundMgr>.Inst.SetSFX( (int)ESFX.SE_READY_TO_ADREWARD );
 		Show( false );
 
 		VungleAdsHelper.PlayAd();

@@ -27,7 +27,7 @@ public class CEffectMgr : MonoBehaviour
         // dictionary.
         m_listPrefab.Clear();
 
-        Dictionary<int, CAssBase> effInfo = CAssMgr.Inst.GetAssetInfoList((int)CAssMgr.EASSET_TYPE.EFFECT);
+        Dictionary<int, CAssBase> effInfo = CAssMgr.Inst.GetAssetInfoList((int)CAssBase.ETYPE.EEFFECT);
         foreach (KeyValuePair<int, CAssBase> kv in effInfo)
         {
             CAssEffect asset = (CAssEffect)kv.Value;

@@ -14,6 +14,14 @@ public class CServerAdapter
 		eItem
 	};
 
+	// 인게임 아이템 사용때 shopobjid 로 보내는 상점 id
+	public enum EPRODUCTTYPE : int
+	{
+		eProductGameContinue	= (int)CAssMgr.EASSET_SHOP_ID.CONTINUE,
+		eProductInGameOutSlot1	= 16,
+		eProductInGameOutSlot2	= 17,
+	};
+
 	public bool IsGameExit
 	{ 
 		get

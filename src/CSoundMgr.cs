@@ -6,6 +6,13 @@ using System;
 /// </summary>
 public class CSoundMgr : CSingleton<CSoundMgr> {
 
+	// 사운드 테이블 id (배경음)
+	public enum EBGMID
+	{
+		SE_TITLE = 1,
+		BGM_03_INGAME = 3,
+	}
+
 	private AudioSource 	m_BGMAudioSource;
 	private AudioClip		m_BGMAudioClip	;
 	private AudioClip		m_AudioClip;	
@@ -194,4 +201,14 @@ public class CSoundMgr : CSingleton<CSoundMgr> {
 			m_BGMAudioSource = null;
 		}
 	}
+}
+
+// 사운드 테이블 id (효과음)
+public enum ESFX
+{
+	eClear = 4,
+	eFail = 5,
+	BUTTON_002 = 12,
+	BTN_SWITCH = 14,
+	SE_READY_TO_ADREWARD = 16,
 }
