@@ -239,13 +239,13 @@ public class CGameMgr : CSingletonObj<CGameMgr>
     }
 
     /// <summary>
-    /// Always counts one touch, whatever the item's value.
+    /// Always counts one found item, whatever the item's value.
     /// </summary>
     public bool OnUsedItem_LoveDrug(CItem kItem)
     {
         CAssItem kAssItem = kItem.GetAssetItem();
         int iValue = 1;
-        MissionInfo.AddMissionValue((int)CAssMissionCondition.ETYPE.eTouchCount, iValue);
+        MissionInfo.AddMissionValue((int)CAssMissionCondition.ETYPE.eFindItem, iValue);
         GameInfo.RemoveFieldItem(kItem);
         return true;
     }
@@ -333,14 +333,14 @@ public class CGameMgr : CSingletonObj<CGameMgr>
 
 
     /// <summary>
-    /// Adds gold to the mission and also counts one touch, the same as LoveDrug.
+    /// Adds gold to the mission and also counts one found item, the same as LoveDrug.
     /// </summary>
     public bool OnUsedItem_GoldGet(CItem kItem)
     {
         CAssItem kAssItem = kItem.GetAssetItem();
         int iValue = kAssItem.m_nItemValue;
         MissionInfo.AddMissionSaveGold(iValue);
-        MissionInfo.AddMissionValue((int)CAssMissionCondition.ETYPE.eTouchCount, 1);
+        MissionInfo.AddMissionValue((int)CAssMissionCondition.ETYPE.eFindItem, 1);
         GameInfo.RemoveFieldItem(kItem);
         return true;
     }

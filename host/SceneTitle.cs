@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void RegisterTitle()
+	{
+	}
+}
