@@ -1,0 +1,41 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the start (host/) as README does: a new process with a command script, a player id for
+/// the sign-in stand-in and its own PlayerPrefs file; returns what the game printed.
+/// </summary>
+public class GameRun
+{
+	public readonly string User = "p" + Guid.NewGuid().ToString("N").Substring(0, 10);
+	public readonly string Prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+
+	/// <summary>Runs the script; the sign-in answers as User unless signedIn is false.</summary>
+	public string Run(string script, bool signedIn = true, string proxy = null)
+	{
+		ProcessStartInfo info = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"));
+		info.RedirectStandardInput = true;
+		info.RedirectStandardOutput = true;
+		info.RedirectStandardError = true;
+		info.Environment["PLAY_GAMES_USER"] = signedIn ? User : "";
+		info.Environment["UNITY_PLAYERPREFS"] = Prefs;
+		if (proxy != null)
+			info.Environment["http_proxy"] = proxy;
+		using (Process process = Process.Start(info))
+		{
+			process.StandardInput.Write(script.Replace("\n        ", "\n").Trim() + "\nquit\n");
+			process.StandardInput.Close();
+			string error = process.StandardError.ReadToEndAsync().Result;
+			string output = process.StandardOutput.ReadToEnd();
+			Assert.True(process.WaitForExit(120000), "the game did not end");
+			return output + error;
+		}
+	}
+
+	/// <summary>Signs in from the title and waits in the main scene.</summary>
+	public const string ToMain = "wait 3\nclick BtnStart\nwait 3\n";
+}
