@@ -21,13 +21,13 @@ public class CUnityIAPHelper : MonoBehaviour
 	void OnPurchased(string sProductId)
 	{
 		Debug.Log("[IAP] paid " + sProductId + " (store id " + ItemAssId + ")");
-		CSingletonObj<CGameMgr>.Inst.GetMainScene().GetShopDlg().InAppSuccess();
+		FindObjectOfType<CShopDlg>().InAppSuccess();	// 물어본 상점 (메인 또는 게임 안)
 	}
 
 	void OnPurchaseFailed(string sProductId, string sReason)
 	{
 		Debug.Log("[IAP] failed " + sProductId + " : " + sReason);
-		CSingletonObj<CGameMgr>.Inst.GetMainScene().GetShopDlg().InAppFail();
+		FindObjectOfType<CShopDlg>().InAppFail();
 	}
 	//------------------------------------------------------------------------------
 }
