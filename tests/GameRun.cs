@@ -27,12 +27,20 @@ public class GameRun
 			info.Environment["http_proxy"] = proxy;
 		using (Process process = Process.Start(info))
 		{
-			process.StandardInput.Write(script.Replace("\n        ", "\n").Trim() + "\nquit\n");
+			System.Threading.Tasks.Task<string> error = process.StandardError.ReadToEndAsync();
+			System.Threading.Tasks.Task<string> output = process.StandardOutput.ReadToEndAsync();
+			// "sleep N" is real time passing with the game waiting for input, as when it is away
+			foreach (string line in (script + "\nquit").Split('\n'))
+			{
+				if (line.StartsWith("sleep "))
+					System.Threading.Thread.Sleep(int.Parse(line.Substring(6)) * 1000);
+				else
+					process.StandardInput.WriteLine(line);
+				process.StandardInput.Flush();
+			}
 			process.StandardInput.Close();
-			string error = process.StandardError.ReadToEndAsync().Result;
-			string output = process.StandardOutput.ReadToEnd();
 			Assert.True(process.WaitForExit(120000), "the game did not end");
-			return output + error;
+			return output.Result + error.Result;
 		}
 	}
 

@@ -70,6 +70,103 @@ public class JobTests
 		Assert.Contains("OPENING\ti\t1", prefs);
 	}
 
+	[Fact]
+	public void ApIsSpentOnStartAndRefillsOnTheTimerAndWhileAway()
+	{
+		string output = new GameRun().Run(Main + "click Stage01\nclick BtnReadyStart\nwait 1\nclick BtnTutoNext\nclick BtnTutoExit\nwait 3\n"
+			+ "key Escape\nclick BtnOk\nwait 1\nscreen Top\nwait 60\nscreen ApTimer\nfocus off\nsleep 3\nfocus on\nwait 1.1\nscreen ApTimer\nwait 1800\nscreen Top");
+		Has(output, "LtAp \"9\"", "LtApTime \"28:5", "ID = 206");
+		MatchCollection timers = Regex.Matches(output, "LtApTime \"28:(\\d\\d)\"");
+		Assert.True(int.Parse(timers[0].Groups[1].Value) - int.Parse(timers[timers.Count - 1].Groups[1].Value) >= 3, output);
+		Assert.EndsWith("LtAp \"10\"", output.Substring(0, output.LastIndexOf("LtAp \"") + 9));
+	}
+
+	[Fact]
+	public void ReadyDialogBuysBoostersWithGoldAndStartsTheStage()
+	{
+		string output = new GameRun().Run(Main + "click Stage01\nscreen ReadyDlg\ntoggle ToggleItem1 on\nscreen ShopDlg\nclick BtnGold1\nclick BtnOk\nwait 0.5\n"
+			+ "click BtnOkOnly\nclick BtnShopClose\ntoggle ToggleItem1 off\ntoggle ToggleItem1 on\nscreen Top\nclick BtnReadyStart\nwait 2");
+		Has(output, "LtStage \"Stage 01\"", "BtnGold1", "LtGold \"500\"", "< 201>", "CReadyState.onEnter");
+	}
+
+	[Fact]
+	public void WithoutApTheAdStartsTheStageOrTheApShopSellsAp()
+	{
+		string spend = "";
+		for (int i = 0; i < 10; i++)
+			spend += "click Stage01\nclick BtnReadyStart\nwait 3\n" + (i == 0 ? "click BtnTutoNext\nclick BtnTutoExit\n" : "") + "key Escape\nclick BtnOk\nwait 1\n";
+		string output = new GameRun().Run(Main + spend + "screen Top\nclick Stage01\nclick BtnReadyStart\nscreen AdStartUI\nclick BtnAdStart\nwait 2\n"
+			+ "key Escape\nclick BtnOk\nwait 1\nclick Stage01\nclick BtnReadyStart\nclick BtnAdStartApShop\nclick BtnAp1\nclick BtnOk\nwait 0.3\n"
+			+ "click BtnOkOnly\nscreen Top");
+		Has(output, "LtAp \"0\"", "행동력이 부족합니다.", "Vungle rewarded ad finished", "LtAp \"5\"", "LtCash \"995\"");
+		Assert.Equal(11, Regex.Matches(output, "< 201>").Count);
+	}
+
+	[Fact]
+	public void ReplayDialogShowsTheTutorialsReached()
+	{
+		string output = new GameRun().Run(Main + "click BtnOption\nclick BtnTutorial\nscreen ReplayDlg\nclick Slot1\nscreen ReplayDlg\nclick BtnReplayExit\nclick BtnOption\nclick BtnShop\nscreen ShopDlg");
+		Has(output, "Cover", "BtnGold1");
+	}
+
+	[Fact]
+	public void ShopSellsGoldForCashAndCashPurchaseEndsUnpaid()
+	{
+		string output = new GameRun().Run(Main + "click BtnShop\nclick BtnGold1\nclick BtnOk\nwait 0.5\nclick BtnOkOnly\ntoggle TabCash on\n"
+			+ "click BtnCash1\nscreen MsgBox(Clone)\nclick BtnOkOnly\nclick BtnShopClose\nscreen Top");
+		Has(output, "resultprice", "unpaid", "구입할 수 없습니다.", "LtGold \"1,000\"", "LtCash \"990\"");
+	}
+
+	[Fact]
+	public void RewardedAdsPayAndCoolDown()
+	{
+		string output = new GameRun().Run(Main + "click BtnAdCash\nwait 0.3\nscreen RewardDlg\nclick BtnRewardClose\nwait 3\nscreen AdCash\n"
+			+ "click BtnAdCash\nscreen MsgBox(Clone)\nclick BtnOkOnly\nclick BtnAdAp\nwait 0.3\nclick BtnRewardClose\nscreen Top");
+		Has(output, "Value \"+5\"", "Time \"14:5", "아직 광고를 볼 수 없습니다", "LtAp \"11\"", "LtCash \"1,005\"");
+	}
+
+	[Fact]
+	public void NextWorldNeedsTokensOrCash()
+	{
+		string output = new GameRun().Run(Main + "click BtnLovePotion\nclick BtnPotionNextWorld\nclick BtnNextWorldToken\nclick BtnOk\nwait 0.2\n"
+			+ "screen MsgBox(Clone)\nclick BtnOkOnly\nclick BtnLovePotion\nclick BtnPotionNextWorld\nclick BtnNextWorldCash\nclick BtnOk\nwait 0.3\n"
+			+ "click BtnOkOnly\nwait 0.3\nscreen Top");
+		Has(output, "보유 Token이 부족합니다.", "LtCash \"200\"", "m_txtWorld \"2 WORLD\"");
+	}
+
+	[Fact]
+	public void PetsAreBoughtChosenAndShownInTheReadyDialog()
+	{
+		string output = new GameRun().Run(Main + "click BtnPet\nclick BtnPetNext\nclick BtnPetNext\nclick BtnPetBuy\nwait 0.3\nclick BtnPetNext\n"
+			+ "click BtnPetBuy\nwait 0.3\nclick BtnPetPrev\nclick BtnPetChoose\nwait 0.3\nclick BtnPetClose\nscreen Top\nclick Stage01\nscreen ReadyDlg");
+		Has(output, "< 212>", "ID = 203", "LtCash \"920\"", "[Pet_Turtle]");
+	}
+
+	[Fact]
+	public void RankingListsThePlayersAndClosesBackToTheMap()
+	{
+		string output = new GameRun().Run(Main + "click BtnRank\nwait 0.3\nscreen RankingDlg\nclick BtnRankClose\nclick BtnShop\nscreen ShopDlg");
+		Has(output, "< 207>", "RankList \"1. ", "BtnGold1");
+	}
+
+	[Fact]
+	public void LovePotionAndRequestDialogsLeadToEachOther()
+	{
+		string output = new GameRun().Run(Main + "click BtnLovePotion\nclick BtnPotionRequest\nscreen RequestDlg\nclick BtnRequestClose\nscreen LovePotionDlg\n"
+			+ "click BtnPotionRequest\nclick BtnRequestSend\nscreen\nclick BtnShop\nscreen ShopDlg");
+		Has(output, "BtnRequestSend", "BtnPotionNextWorld", "BtnGold1");
+		Assert.DoesNotContain("    RequestDlg", output.Substring(output.LastIndexOf("> screen\n")));
+	}
+
+	[Fact]
+	public void EffectTestSceneRunsItsEffectsAndNumberWidgets()
+	{
+		string output = new GameRun().Run("load EffectTest\nclick BtnPlay\nscreen m_TextAniLength\nclick BtnPopupTestStart\nwait 1\nscreen LabelAni\n"
+			+ "call CUINumFont.SetNumber 2024 true\nscreen NumFont\ncall CShakeBg.OnPlay\nwait 1.5");
+		Has(output, "m_TextAniLength \"2\"", "LabelAni \"12300\"", "[num_2]", "[num_4]");
+		Assert.DoesNotContain("Exception", output);
+	}
+
 	static string ResourceString(int id)
 	{
 		if (!CSingletonObj<CAssMgr>.Inst.IsInstalled)
