@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using Xunit;
+
+/// <summary>
+/// The in-game jobs, each a command script in scripts/ played from the start on the board that
+/// the default Random seed lays out.
+/// </summary>
+public class InGameTests
+{
+	static string Play(string script)
+	{
+		return new GameRun().Run(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "scripts", script + ".txt")));
+	}
+
+	static void Has(string output, params string[] lines)
+	{
+		int at = 0;
+		foreach (string line in lines)
+		{
+			int found = output.IndexOf(line, at, StringComparison.Ordinal);
+			Assert.True(found >= 0, "missing, in this order: " + line + "\n" + output);
+			at = found;
+		}
+	}
+
+	[Fact]
+	public void StageIsPlayedFromTheFreeLookToTheSuccessDialog()
+	{
+		Has(Play("j6_play"), "TutorialDlg", "Combo \"1 COMBO\"", "Score \"200\"", "Value \"20/25\"", "ContinueDlg", "< 202>",
+			"FlagCount \"x0\"", "< 301>", "RewardGold \"110\"", "Hearts3", "LtGold \"110\"", "LtCash \"990\"");
+	}
+
+	[Fact]
+	public void PauseRestartFailedDialogAndEscapeReturnToTheMap()
+	{
+		Has(Play("j6_fail"), "PauseDlg", "Score \"200\"", "Score \"0.00\"", "ContinueDlg", "FailedDlg", "ReadyDlg", "FailedDlg",
+			"Admob interstitial shown", "메인 화면으로 돌아가시겠습니까?", "LtAp \"5\"", "LtAp \"4\"");
+	}
+
+	[Fact]
+	public void EachMissionTypeCountsOnTheHudAndIsJudgedAtTheEnd()
+	{
+		Has(Play("j6_missions"), "Value \"70/70\"", "STAGE 2", "Value \"4/4\"", "STAGE 7", "Value \"3/3\"", "STAGE 8", "STAGE 11",
+			"SubValue \"18/20\"", "SubValue \"20/20\"", "STAGE 12", "Value \"36/36\"", "STAGE 14", "Value \"2/2\"", "STAGE 15");
+	}
+
+	[Fact]
+	public void SlotItemsBoostersPetsAndFieldItemsWork()
+	{
+		Has(Play("j7_items"), "< 202>", "Eff_Glass", "< 202>", "Eff_SuperGlass", "Eff_Shield", "Eff_ComboKeep", "AddScore \"+10%\"",
+			"Eff_WallRemove", "구입할 수 없습니다.");
+	}
+
+	[Fact]
+	public void FallingAnimalsDieOnOpenGroundAndTheMissionCountsThem()
+	{
+		string output = Play("j8_animals");
+		Has(output, "Eff_Shield", "STAGE 13", "Hearts1");
+		string[] boards = output.Split("> screen MapUI");
+		Func<string, int> animals = board => System.Text.RegularExpressions.Regex.Matches(board.Split("\n> ")[0], @"\(Clone\) \[(Chick|Rabbit|Piglet)\]").Count;
+		Assert.True(animals(boards[2]) > animals(boards[boards.Length - 1]) && animals(boards[boards.Length - 1]) >= 1, output);
+	}
+
+	[Fact]
+	public void ForcedTutorialRunsToItsEndAndBackToTheMap()
+	{
+		Has(Play("j9_forcetuto"), "Tuto1", "Tuto14", "LtAp \"10\"");
+	}
+}
