@@ -192,21 +192,7 @@ public static partial class Scenes
 		result.m_ResultFailedDlg = failed;
 
 		// 게임 안 상점: 메인 상점과 같은 모양 (버튼은 코드가 UIEventListener 로 잇는다)
-		CInGameShopDlg shop = Add<CInGameShopDlg>("ShopDlg", go);
-		GameObject goldPage = Obj("GoldPage", shop.gameObject);
-		GameObject cashPage = Obj("CashPage", shop.gameObject);
-		List<UIButton> goldItems = Many<UIButton>("BtnGold", goldPage, 6);
-		List<UIButton> cashItems = Many<UIButton>("BtnCash", cashPage, 6);
-		foreach (UIButton item in goldItems) { Add<UILabel>("Info", item.gameObject); Add<UILabel>("Price", item.gameObject); }
-		foreach (UIButton item in cashItems) { Add<UILabel>("Info", item.gameObject); Add<UILabel>("Price", item.gameObject); }
-		UIToggle tabGold = Toggle("TabGold", shop.gameObject, null, null, 12);
-		UIToggle tabCash = Toggle("TabCash", shop.gameObject, null, null, 12);
-		tabGold.gameObject.AddComponent<UIToggledObjects>().activate.Add(goldPage);
-		tabCash.gameObject.AddComponent<UIToggledObjects>().activate.Add(cashPage);
-		Set(shop, "m_GoldItems", goldItems);
-		Set(shop, "m_CashItems", cashItems);
-		Set(shop, "m_ToggleTabs", new List<UIToggle> { tabGold, tabCash });
-		Set(shop, "m_BtnExit", Add<UIButton>("BtnShopClose", shop.gameObject));
+		CInGameShopDlg shop = Shop<CInGameShopDlg>(go, 12);
 		result.m_ShopDlg = shop;
 
 		foreach (CDialogUI dlg in new CDialogUI[] { success, cont, failed, shop })

@@ -7,21 +7,7 @@ public static partial class Scenes
 	static void MainDialogs(GameObject root, CMainScene scene)
 	{
 		// 상점: 골드 탭(상점 id 1-6, 캐쉬로 구매), 캐쉬 탭(7-12, 인앱 결제)
-		CShopDlg shop = Add<CShopDlg>("ShopDlg", root);
-		GameObject goldPage = Obj("GoldPage", shop.gameObject);
-		GameObject cashPage = Obj("CashPage", shop.gameObject);
-		List<UIButton> goldItems = Many<UIButton>("BtnGold", goldPage, 6);
-		List<UIButton> cashItems = Many<UIButton>("BtnCash", cashPage, 6);
-		foreach (UIButton item in goldItems) { Add<UILabel>("Info", item.gameObject); Add<UILabel>("Price", item.gameObject); }
-		foreach (UIButton item in cashItems) { Add<UILabel>("Info", item.gameObject); Add<UILabel>("Price", item.gameObject); }
-		UIToggle tabGold = Toggle("TabGold", shop.gameObject, null, null, 11);
-		UIToggle tabCash = Toggle("TabCash", shop.gameObject, null, null, 11);
-		tabGold.gameObject.AddComponent<UIToggledObjects>().activate.Add(goldPage);
-		tabCash.gameObject.AddComponent<UIToggledObjects>().activate.Add(cashPage);
-		Set(shop, "m_GoldItems", goldItems);
-		Set(shop, "m_CashItems", cashItems);
-		Set(shop, "m_ToggleTabs", new List<UIToggle> { tabGold, tabCash });
-		Set(shop, "m_BtnExit", Add<UIButton>("BtnShopClose", shop.gameObject));
+		CShopDlg shop = Shop<CShopDlg>(root, 11);
 		Set(scene, "m_kShopDlg", shop);
 		Set(scene, "m_kIAPHelper", Add<CUnityIAPHelper>("IAPHelper", root));
 
