@@ -39,10 +39,11 @@ public class InGameTests
 	}
 
 	[Fact]
-	public void EachMissionTypeCountsOnTheHudAndIsJudgedAtTheEnd()
+	public void EachMissionTypeCountsOnTheHudAndTheHeartsOpenTheNextWorld()
 	{
 		Has(Play("j6_missions"), "Value \"70/70\"", "STAGE 2", "Value \"4/4\"", "STAGE 7", "Value \"3/3\"", "STAGE 8", "STAGE 11",
-			"SubValue \"18/20\"", "SubValue \"20/20\"", "STAGE 12", "Value \"36/36\"", "STAGE 14", "Value \"2/2\"", "STAGE 15");
+			"SubValue \"18/20\"", "SubValue \"20/20\"", "STAGE 12", "Value \"36/36\"", "STAGE 14", "Value \"2/2\"", "STAGE 15",
+			"m_txtTokenCount \"20\"", "< 204>", "다음 월드로 이동합니다.", "m_txtWorld \"2 WORLD\"");
 	}
 
 	[Fact]
