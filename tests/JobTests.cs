@@ -103,6 +103,15 @@ public class JobTests
 	}
 
 	[Fact]
+	public void TutorialPagesShowOnTheFirstVisitOnlyAndStaySeenInTheNextRun()
+	{
+		GameRun game = new GameRun();
+		string start = "click Stage01\nclick BtnReadyStart\nwait 1\nscreen TutorialDlg\n";
+		Has(game.Run(Main + start), "TutorialDlg\n");
+		Has(game.Run(GameRun.ToMain + start), "CReadyState.onEnter", "no active object TutorialDlg");
+	}
+
+	[Fact]
 	public void ReplayDialogShowsTheTutorialsReached()
 	{
 		string output = new GameRun().Run(Main + "click BtnOption\nclick BtnTutorial\nscreen ReplayDlg\nclick Slot1\nscreen ReplayDlg\nclick BtnReplayExit\nclick BtnOption\nclick BtnShop\nscreen ShopDlg");
