@@ -5,7 +5,6 @@ public class CCalRewardMgr
 {
 	public enum EREWARD
 	{
-		eNONE = 0,
 		MISSION_GOLD = 1,
 		MISSION_CASH = 2,
 	}

@@ -5,7 +5,6 @@ public class CItemEventInfo
 {
 	public enum EITEMUSETYPE
 	{
-		eNone = 0,
 		eClick = 1,	// 타일을 눌러 사용 (필드 아이템의 개수 1)
 	}
 }

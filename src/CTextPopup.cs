@@ -1,5 +1,3 @@
-using UnityEngine;
-
 // 게임 화면에 잠깐 떴다 사라지는 안내 문구
 public class CTextPopup : CBaseUI
 {

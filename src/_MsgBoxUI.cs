@@ -11,10 +11,9 @@ public class _MsgBoxUI
 		MB_OKCANCEL,
 	}
 
-	// 눌린 버튼. OKCANCEL(0), OK(1)은 _DEF.CreateMsgBox 의 박스 종류로도 쓴다.
+	// 눌린 버튼. OK(1)은 _DEF.CreateMsgBox 의 박스 종류로도 쓴다.
 	public enum EBTNTYPE
 	{
-		OKCANCEL = 0,
 		OK = 1,
 		CANCEL = 2,
 	}

@@ -1,6 +1,5 @@
 // Stand-in for Google Play Games' PlayGamesPlatform: Activate makes it Social.Active, and its
 // sign-in is the stand-in sign-in of UnityEngine's Social (the player named by PLAY_GAMES_USER).
-using System;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -19,7 +18,5 @@ namespace GooglePlayGames
 		}
 
 		public ILocalUser localUser { get { return m_SignIn.localUser; } }
-
-		public void Authenticate(ILocalUser user, Action<bool> callback) { m_SignIn.Authenticate(user, callback); }
 	}
 }

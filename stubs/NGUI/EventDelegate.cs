@@ -49,13 +49,4 @@ public class EventDelegate
 		list.Add(ev);
 		return ev;
 	}
-
-	public static EventDelegate Set(List<EventDelegate> list, Callback callback) { return Set(list, new EventDelegate(callback)); }
-
-	public static EventDelegate Set(List<EventDelegate> list, EventDelegate ev)
-	{
-		list.Clear();
-		list.Add(ev);
-		return ev;
-	}
 }

@@ -7,9 +7,8 @@ public class UIButton : MonoBehaviour
 {
 	public static UIButton current;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
-	bool mEnabled = true;
 
-	public bool isEnabled { get { return enabled && mEnabled; } set { mEnabled = value; } }
+	public bool isEnabled { get { return enabled; } }
 
 	void OnClick()
 	{

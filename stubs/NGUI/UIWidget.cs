@@ -35,7 +35,5 @@ public class UISpriteData
 
 public class UISpriteAniEx : MonoBehaviour
 {
-	public bool isPlaying { get; private set; }
-
-	public void Play() { isPlaying = true; }
+	public void Play() { }
 }

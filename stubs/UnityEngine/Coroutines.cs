@@ -9,34 +9,6 @@ namespace UnityEngine
 {
 	public class YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction { internal float m_Seconds; public WaitForSeconds(float seconds) { m_Seconds = seconds; } }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public virtual void Reset() { }
-	}
-	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float m_until;
-		public WaitForSecondsRealtime(float time) { m_until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting { get { return Time.realtimeSinceStartup < m_until; } }
-	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> m_predicate;
-		public WaitUntil(Func<bool> predicate) { m_predicate = predicate; }
-		public override bool keepWaiting { get { return !m_predicate(); } }
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> m_predicate;
-		public WaitWhile(Func<bool> predicate) { m_predicate = predicate; }
-		public override bool keepWaiting { get { return m_predicate(); } }
-	}
 
 	public sealed class Coroutine : YieldInstruction
 	{
@@ -88,7 +60,7 @@ namespace UnityEngine
 			}
 			object y = c.m_wait = c.m_routine.Current;
 			if (y is WaitForSeconds s) c.m_until = Time.time + s.m_Seconds;
-			else if (y is IEnumerator e && !(y is CustomYieldInstruction)) y = c.m_wait = Start(c.m_owner, e, null);
+			else if (y is IEnumerator e) y = c.m_wait = Start(c.m_owner, e, null);
 			if (y is Coroutine child && !child.m_done) child.m_waiter = c;
 		}
 
@@ -98,7 +70,6 @@ namespace UnityEngine
 			{
 				case WaitForSeconds _: return Time.time >= c.m_until;
 				case Coroutine child: return child.m_done;
-				case CustomYieldInstruction y: return !y.keepWaiting;
 				case WWW www: return www.isDone;
 				default: return true;
 			}
@@ -136,11 +107,6 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
 			s_invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_invokes.Exists(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
 		}
 
 		// Once a frame, after Update: due Invokes run (a destroyed owner's are dropped).

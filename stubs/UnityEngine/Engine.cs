@@ -36,7 +36,6 @@ namespace UnityEngine
 			s_pendingScene = null;
 			foreach (GameObject go in Roots()) if (!go.m_ddol) DestroyNow(go);
 			s_sceneName = name;
-			Time.s_levelStart = Time.time;
 			Build(() => { s_scenes[name](); return null; });
 			FlushDestroys();
 		}

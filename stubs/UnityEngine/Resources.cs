@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Resources: a TextAsset reads Resources/<path>.txt beside the build, a
 // prefab comes from the host's builder for the path (Engine.RegisterPrefab), and any other asset
-// (sound, texture, atlas, ...) is a blank one named after the path.
+// (sound, atlas, ...) is a blank one named after the path.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -48,9 +48,6 @@ namespace UnityEngine
 			return o;
 		}
 		static string Name(string path) { return path.Substring(path.LastIndexOf('/') + 1); }
-
-		public static void UnloadAsset(Object assetToUnload) { }
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public class TextAsset : Object
@@ -59,42 +56,6 @@ namespace UnityEngine
 		public TextAsset() : this("") { }
 		public TextAsset(string text) { m_text = text; }
 		public string text { get { return m_text; } }
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(m_text); } }
 		public override string ToString() { return m_text; }
 	}
-
-	public class ScriptableObject : Object
-	{
-		public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-	}
-
-	public class Texture : Object
-	{
-		public int width = 1, height = 1;
-	}
-	public class Texture2D : Texture
-	{
-		public Texture2D() { }
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
-	public class Sprite : Object
-	{
-		public Texture2D texture;
-		public Rect rect;
-	}
-	public class Shader : Object
-	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
-	}
-	public class Material : Object
-	{
-		public Shader shader;
-		public Texture mainTexture;
-		public Color color = Color.white;
-		public Material() { }
-		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; }
-	}
-	public class Font : Object { }
 }

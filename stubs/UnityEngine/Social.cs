@@ -14,13 +14,11 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser : IUserProfile
 	{
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
 	}
 
 	public interface ISocialPlatform
 	{
 		ILocalUser localUser { get; }
-		void Authenticate(ILocalUser user, Action<bool> callback);
 	}
 }
 
@@ -35,7 +33,6 @@ namespace UnityEngine
 		{
 			readonly LocalUser m_user = new LocalUser();
 			public ILocalUser localUser { get { return m_user; } }
-			public void Authenticate(ILocalUser user, Action<bool> callback) { user.Authenticate(callback); }
 		}
 
 		sealed class LocalUser : ILocalUser

@@ -6,26 +6,17 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		static double s_time, s_unscaled;
-		internal static float s_levelStart;
+		static double s_time;
 		public static float deltaTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get { return (float)s_time; } }
 		public static float fixedTime { get { return (float)s_time; } }
-		public static float unscaledTime { get { return (float)s_unscaled; } }
-		public static float realtimeSinceStartup { get { return (float)s_unscaled; } }
-		public static float timeSinceLevelLoad { get { return time - s_levelStart; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float timeScale { get; set; } = 1f;
+		public static float timeScale { get; } = 1f;
 		public static int frameCount { get; private set; }
 
 		internal static void Advance(float dt)
 		{
-			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
 			s_time += deltaTime;
-			s_unscaled += dt;
 			frameCount++;
 		}
 	}
@@ -34,10 +25,8 @@ namespace UnityEngine
 	{
 		static System.Random s_rng = new System.Random(int.TryParse(Environment.GetEnvironmentVariable("UNITY_RANDOM_SEED"), out int seed) ? seed : 1);
 
-		public static void InitState(int seed) { s_rng = new System.Random(seed); }
 		public static int Range(int min, int max) { return min < max ? s_rng.Next(min, max) : min > max ? s_rng.Next(max + 1, min + 1) : min; }
 		public static float Range(float min, float max) { return min + (float)s_rng.NextDouble() * (max - min); }
-		public static float value { get { return (float)s_rng.NextDouble(); } }
 		public static Vector3 insideUnitSphere
 		{
 			get
@@ -47,15 +36,5 @@ namespace UnityEngine
 				return v;
 			}
 		}
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				Vector2 v;
-				do v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1f);
-				return v;
-			}
-		}
-		public static Vector3 onUnitSphere { get { Vector3 v; do v = insideUnitSphere; while (v.sqrMagnitude < 1E-06f); return v.normalized; } }
 	}
 }
