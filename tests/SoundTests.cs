@@ -17,7 +17,7 @@ public class SoundTests
 		save.Load();
 		save.SFX = 0;
 		sound.SetBGM((int)CSoundMgr.EBGMID.BGM_03_INGAME);
-		AudioSource music = sound.GetComponent<AudioSource>();
+		AudioSource music = Array.Find(sound.gameObject.GetComponents<AudioSource>(), source => source.loop);
 		Assert.True(music.isPlaying);
 		Assert.Equal(CSingletonObj<CAssMgr>.Inst.GetAssSound(3).m_name, music.clip.name);
 
@@ -30,12 +30,16 @@ public class SoundTests
 		Assert.True(music.isPlaying);
 		Assert.Equal(0, save.BGM);
 
+		int playing = Playing(sound);
 		sound.SetSFX((int)ESFX.BUTTON_002);
-		Assert.True(sound.m_AudioSource[0].isPlaying);
+		Assert.Equal(playing + 1, Playing(sound));
 		save.SFX = 1;
-		sound.m_AudioSource[0].Stop();
 		sound.SetSFX((int)ESFX.BUTTON_002);
-		Assert.False(sound.m_AudioSource[0].isPlaying);
-		Assert.Null(sound.m_AudioSource[1]);
+		Assert.Equal(playing + 1, Playing(sound));
+	}
+
+	static int Playing(CSoundMgr sound)
+	{
+		return Array.FindAll(sound.m_AudioSource, source => source != null && source.isPlaying).Length;
 	}
 }
