@@ -64,8 +64,13 @@ public static partial class Scenes
 		Engine.RegisterPrefab("Prefabs/4_InGame/AnimalLine", () => Add<CFallAnimalLineUI>("AnimalLine", null).gameObject);
 
 		// 이펙트 테이블의 행마다 Spine 이펙트 하나. 끝나면 스스로 사라진다
-		foreach (string name in InGameTableColumn("Table/Effect", "m_name"))
+		if (!CSingletonObj<CAssMgr>.Inst.IsInstalled)
+			CSingletonObj<CAssMgr>.Inst.Initialize();
+		foreach (CAssBase effect in CSingletonObj<CAssMgr>.Inst.GetAssetInfoList((int)CAssBase.ETYPE.EEFFECT).Values)
+		{
+			string name = effect.m_name;
 			Engine.RegisterPrefab("Spine/Effect/" + name, () => InGameSpine(name, null, true).gameObject);
+		}
 
 		// 미션 성공 연출: 평소엔 꺼져 있고 Play 가 보이게 한다
 		Engine.RegisterPrefab("Prefabs/4_InGame/MissionSuccess", () =>
@@ -258,16 +263,6 @@ public static partial class Scenes
 		CSpineEffect effect = go.AddComponent<CSpineEffect>();
 		effect.m_AutoDestroy = autoDestroy;
 		return effect;
-	}
-
-	// 표 한 열의 값들 (이펙트 프리팹 경로가 이펙트 표의 이름에서 온다)
-	static IEnumerable<string> InGameTableColumn(string table, string field)
-	{
-		string[] lines = ((TextAsset)Resources.Load(table, typeof(TextAsset))).text.Replace("\r", "").Split('\n');
-		int column = System.Array.IndexOf(lines[0].Split('\t'), field);
-		for (int i = 1; i < lines.Length; i++)
-			if (lines[i].Length > 0)
-				yield return lines[i].Split('\t')[column];
 	}
 }
 
