@@ -93,6 +93,7 @@ public class CMasterControl : CSingleton<CMasterControl>
 				CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nAp = 10;
 				CSingleton<CLocalSave>.Inst.kAP.Time = 0;
 				m_nLackAp = 0;
+				IsCalculateAp = false;
 			} else {
 				// With seconds remaining r = -nAfterCalTime, r/1800 full points are still due plus
 				// the partial one, and r%1800 becomes the new countdown.

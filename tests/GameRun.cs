@@ -28,19 +28,40 @@ public class GameRun
 		using (Process process = Process.Start(info))
 		{
 			System.Threading.Tasks.Task<string> error = process.StandardError.ReadToEndAsync();
-			System.Threading.Tasks.Task<string> output = process.StandardOutput.ReadToEndAsync();
-			// "sleep N" is real time passing with the game waiting for input, as when it is away
+			System.Text.StringBuilder output = new System.Text.StringBuilder();
+			int nSent = 0, nEchoed = 0;
+			process.OutputDataReceived += (sender, e) =>
+			{
+				lock (output)
+				{
+					output.AppendLine(e.Data);
+					if (e.Data != null && e.Data.StartsWith("> "))
+						nEchoed++;
+				}
+			};
+			process.BeginOutputReadLine();
+			// "sleep N" is real time passing with the game waiting for input, as when it is away;
+			// it starts once the game has taken every command before it
 			foreach (string line in (script + "\nquit").Split('\n'))
 			{
 				if (line.StartsWith("sleep "))
+				{
+					while (System.Threading.Volatile.Read(ref nEchoed) < nSent && !process.HasExited)
+						System.Threading.Thread.Sleep(20);
 					System.Threading.Thread.Sleep(int.Parse(line.Substring(6)) * 1000);
+				}
 				else
+				{
 					process.StandardInput.WriteLine(line);
+					if (line.Trim().Length > 0 && !line.Trim().StartsWith("#"))
+						nSent++;
+				}
 				process.StandardInput.Flush();
 			}
 			process.StandardInput.Close();
 			Assert.True(process.WaitForExit(120000), "the game did not end");
-			return output.Result + error.Result;
+			process.WaitForExit();
+			return output.ToString() + error.Result;
 		}
 	}
 

@@ -74,11 +74,16 @@ public class JobTests
 	public void ApIsSpentOnStartAndRefillsOnTheTimerAndWhileAway()
 	{
 		string output = new GameRun().Run(Main + "click Stage01\nclick BtnReadyStart\nwait 1\nclick BtnTutoNext\nclick BtnTutoExit\nwait 3\n"
-			+ "key Escape\nclick BtnOk\nwait 1\nscreen Top\nwait 60\nscreen ApTimer\nfocus off\nsleep 3\nfocus on\nwait 1.1\nscreen ApTimer\nwait 1800\nscreen Top");
-		Has(output, "LtAp \"9\"", "LtApTime \"28:5", "ID = 206");
+			+ "key Escape\nclick BtnOk\nwait 1\nscreen Top\nwait 60\nscreen ApTimer\nfocus off\nsleep 3\nfocus on\nwait 1.1\nscreen ApTimer\nwait 1800\nscreen Top\n"
+			// the last point arrives while away: the timer reads 00:02 when the game is left for 4 s
+			+ "click Stage01\nclick BtnReadyStart\nwait 3\nkey Escape\nclick BtnOk\nwait 1\nwait 1794\nscreen ApTimer\nfocus off\nsleep 4\nfocus on\nwait 1.1\nscreen Top");
+		Has(output, "LtAp \"9\"", "LtApTime \"28:5", "ID = 206", "LtApTime \"00:02\"");
 		MatchCollection timers = Regex.Matches(output, "LtApTime \"28:(\\d\\d)\"");
 		Assert.True(int.Parse(timers[0].Groups[1].Value) - int.Parse(timers[timers.Count - 1].Groups[1].Value) >= 3, output);
-		Assert.EndsWith("LtAp \"10\"", output.Substring(0, output.LastIndexOf("LtAp \"") + 9));
+		string[] tops = output.Split("> screen Top");
+		Assert.Contains("LtAp \"10\"", tops[2]);
+		Assert.Contains("LtAp \"10\"", tops[3]);
+		Assert.DoesNotContain("ApTimer", tops[3]);
 	}
 
 	[Fact]
