@@ -133,8 +133,7 @@ public class CNextWorldDlg : CDialogUI
 
         if (go.name == "BtnOk")
         {
-            // The local check requires 100 cash, but 800 is the amount sent to the server.
-            int nTempCash = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash - 100;
+            int nTempCash = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash - 800;
             if (nTempCash < 0)
             {
                 string text = _STR.GetString(261); // 보유 Token이 부족합니다.
