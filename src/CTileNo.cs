@@ -10,7 +10,7 @@ public class CTileNo
 		eOpened,
 		eFlaged,
 		eSighted,	// 지뢰 클릭으로 드러난 지뢰
-		eDimmed,
+		eDimmed = eClosed,	// 아직 덮여 있는 타일
 	}
 
 	// 0:Normal타일, 1:지뢰타일, 2:벽

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 /// <summary>
@@ -60,7 +61,9 @@ public class InGameTests
 		Has(output, "Eff_Shield", "STAGE 13", "Hearts1");
 		string[] boards = output.Split("> screen MapUI");
 		Func<string, int> animals = board => System.Text.RegularExpressions.Regex.Matches(board.Split("\n> ")[0], @"\(Clone\) \[(Chick|Rabbit|Piglet)\]").Count;
-		Assert.True(animals(boards[2]) > animals(boards[boards.Length - 1]) && animals(boards[boards.Length - 1]) >= 1, output);
+		// one animal a column: on row 0 those over the opened 3_0, 5_0 and 7_0 die, the shield is spent
+		// on 6_0, and those over closed tiles and in the wall column live; on row 1 opened 6_1 kills one
+		Assert.Equal(new[] { 9, 9, 6, 5 }, boards.Skip(1).Select(animals));
 	}
 
 	[Fact]
