@@ -234,7 +234,7 @@ public class CGameScene : MonoBehaviour
 
 		// Cash is deducted here with no balance check at this point.
 		CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash -= assContinue.m_nPrice;
-		GamePlayFSM.SetState((int)CGamePlayFSM.EPLAYSTATE.eREADY);
+		GamePlayFSM.SetState((int)(CGameMgr.Inst.GameInfo.IsForceTuto ? CGamePlayFSM.EPLAYSTATE.eFORCE_TUTORIAL : CGamePlayFSM.EPLAYSTATE.eREADY));
 
 		CGameMgr.Inst.MapInfo.RestoreForContinueGame();
 		CGameMgr.Inst.GameInfo.RestoreForContinueGame();

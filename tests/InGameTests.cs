@@ -69,6 +69,6 @@ public class InGameTests
 	[Fact]
 	public void ForcedTutorialRunsToItsEndAndBackToTheMap()
 	{
-		Has(Play("j9_forcetuto"), "Tuto1", "Tuto14", "LtAp \"10\"");
+		Has(Play("j9_forcetuto"), "Tuto1", "CResultState.onEnter", "< 202>", "Tuto4", "Tuto14", "LtCash \"990\"", "LtAp \"10\"");
 	}
 }
