@@ -929,9 +929,9 @@ public class CServerAdapter
 
             switch( iBuyType )
             {
-                // 캐쉬 증가
+                // 캐쉬 갱신 (구입한 캐쉬는 InAppSuccess에서 이미 더해졌다).
                 case 1:
-                    CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash += nAddValue;
+                    CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash = nResultPrice;
                     break;
 
                 // 게임 골드 갱신.

@@ -3,7 +3,8 @@ using UnityEngine.Purchasing;
 
 /// <summary>
 /// In-app purchase of the shop's cash products (store ids 7-12, index = id - 7). The store's
-/// answer ends in the shop dialog: paid in InAppSuccess, anything else in InAppFail.
+/// answer ends in the shop dialog: paid in InAppSuccess, which credits the cash, and the purchase
+/// is posted to the server (SendToServer_BuyItemInfo); anything else in InAppFail.
 /// </summary>
 public class CUnityIAPHelper : MonoBehaviour
 {
@@ -21,7 +22,9 @@ public class CUnityIAPHelper : MonoBehaviour
 	void OnPurchased(string sProductId)
 	{
 		Debug.Log("[IAP] paid " + sProductId + " (store id " + ItemAssId + ")");
-		FindObjectOfType<CShopDlg>().InAppSuccess();	// 물어본 상점 (메인 또는 게임 안)
+		CShopDlg kShopDlg = FindObjectOfType<CShopDlg>();	// 물어본 상점 (메인 또는 게임 안)
+		kShopDlg.InAppSuccess();
+		kShopDlg.SendToServer_BuyItemInfo();
 	}
 
 	void OnPurchaseFailed(string sProductId, string sReason)
