@@ -16,6 +16,9 @@ public class CInGameShopDlg : CShopDlg
     {
         Initialize_Start();
         m_kGameScene = CSingletonObj<CGameMgr>.Inst.GetGameScene();
+        // The game scene shows no cash or gold, so the shop's refresh callbacks have nothing to do here.
+        m_FuncCash = delegate { };
+        m_FuncGameMoney = delegate { };
 
     }
 

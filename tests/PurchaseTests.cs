@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -37,11 +38,29 @@ public class PurchaseTests
 
 			// the server holds the same cash: a gold purchase answers with it, and so does the next login
 			paid -= CSingletonObj<CAssMgr>.Inst.GetAssStore(1).m_nPrice;
-			Run("toggle TabGold on", "click BtnGold1", "click BtnOk", "wait 0.5", "click BtnOkOnly");
+			Run("toggle TabGold on", "click BtnGold1", "click BtnOk", "wait 0.5", "click BtnOkOnly", "click BtnShopClose");
 			Assert.Equal(paid, CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash);
 			Engine.LoadSceneNow("1_SnTitle");
 			Run("wait 1", "click BtnStart", "wait 3");
 			Assert.Equal(paid, CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash);
+
+			// with no cash left, a mine's continue offer sends the player to the in-game shop, which buys the same way
+			Run("click BtnShop", "toggle TabGold on");
+			for (; paid > 0; paid -= CSingletonObj<CAssMgr>.Inst.GetAssStore(6).m_nPrice)
+				Run("click BtnGold6", "click BtnOk", "wait 0.5", "click BtnOkOnly");
+			Run("click BtnShopClose", "click Stage01", "click BtnReadyStart", "wait 1", "click BtnTutoNext", "click BtnTutoExit", "wait 2");
+			CMapInfo map = CSingletonObj<CGameMgr>.Inst.MapInfo;
+			int mine = Enumerable.Range(0, map.TileNumX * map.TileNumY).First(i => map.GetTileInfo(i % map.TileNumX, i / map.TileNumX).TileType == (int)CTileNo.ETILETYPE.eMine);
+			string tile = "click " + mine % map.TileNumX + "_" + mine / map.TileNumX;
+			int posted = log.ToString().Length;
+			// the first tap is the free look, the second opens the mine
+			Run(tile, "wait 3", tile, "wait 2",
+				"click BtnContinue", "screen MsgBox(Clone)", "click BtnOk", "toggle TabCash on", "click BtnCash2", "wait 0.3", "screen MsgBox(Clone)", "click BtnOkOnly");
+			string inGame = log.ToString().Substring(posted);
+			Assert.Contains("캐시가 부족합니다", inGame);
+			Assert.Contains("결제가 완료되었습니다", inGame);
+			Assert.Single(System.Text.RegularExpressions.Regex.Matches(inGame, "< 210>"));
+			Assert.Equal(CSingletonObj<CAssMgr>.Inst.GetAssStore(8).m_nBuyValue, CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash);
 		}
 		finally
 		{
