@@ -73,15 +73,12 @@ public class CMasterControl : CSingleton<CMasterControl>
 
 		m_nLackAp = 10 - CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nAp;
 
-		int Yeardiffer = DateTime.Now.Year - CSingleton<CLocalSave>.Inst.kAP.Year;
-		int Monthdiffer = DateTime.Now.Month - CSingleton<CLocalSave>.Inst.kAP.Month;
-		int Daydiffer = DateTime.Now.Day - CSingleton<CLocalSave>.Inst.kAP.Day;
-		int Hourdiffer = DateTime.Now.Hour - CSingleton<CLocalSave>.Inst.kAP.Hour;
-		int Minutediffer = DateTime.Now.Minute - CSingleton<CLocalSave>.Inst.kAP.Minute;
-		int Seconddiffer = DateTime.Now.Second - CSingleton<CLocalSave>.Inst.kAP.Second;
-		// Approximate seconds since kAP's time, with months counted as 30 days. The year term
-		// multiplies 365*30 days, which overflows int for any year difference.
-		int totalTime = Yeardiffer * 365 * 30 * 24 * 60 * 60 + Monthdiffer * 30 * 24 * 60 * 60 + Daydiffer * 24 * 60 * 60 + Hourdiffer * 60 * 60 + Minutediffer * 60 + Seconddiffer;
+		// Seconds since kAP's time. A time never stamped, or one ahead of the clock (set back since),
+		// counts as no time passed.
+		CLocalSave.LocalDate kLeft = CSingleton<CLocalSave>.Inst.kAP;
+		int totalTime = 0;
+		if (kLeft.Year > 0)
+			totalTime = Math.Max (0, (int)(DateTime.Now - new DateTime (kLeft.Year, kLeft.Month, kLeft.Day, kLeft.Hour, kLeft.Minute, kLeft.Second)).TotalSeconds);
 
 		if (m_nLackAp > 0) {
 			// The first missing point needs only the kAP.Time left on the running timer, and each
@@ -163,8 +160,7 @@ public class CMasterControl : CSingleton<CMasterControl>
 		}
 		m_fDelay += Time.deltaTime;
 		if (m_fDelay >= 1) {
-			// Ticks once per second of accumulated frame time. Leftover time past one second is
-			// dropped when m_fDelay resets.
+			// Ticks once per second of accumulated frame time; leftover time past one second is kept.
 			CSingleton<CLocalSave>.Inst.kAP.Time--;
 			m_sApTime = _DEF.CalculTime (CSingleton<CLocalSave>.Inst.kAP.Time);
 			if (CSingleton<CLocalSave>.Inst.kAP.Time <= 0) {
@@ -182,7 +178,7 @@ public class CMasterControl : CSingleton<CMasterControl>
 				CSingletonObj<CGameMgr>.Inst.GetMainScene ().Callback_ShowAp ();
 				CSingleton<CServerConn>.Inst.m_ServerkAdapter.RequestToServer_SaveAp ();
 			}
-			m_fDelay = 0;
+			m_fDelay -= 1;
 		}
 	}
 

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -84,6 +86,26 @@ public class JobTests
 		Assert.Contains("LtAp \"10\"", tops[2]);
 		Assert.Contains("LtAp \"10\"", tops[3]);
 		Assert.DoesNotContain("ApTimer", tops[3]);
+	}
+
+	[Fact]
+	public void ApIsNotLostWhenTheClockWasSetBackWhileAway()
+	{
+		GameRun game = new GameRun();
+		game.Run(Main + "click Stage01\nclick BtnReadyStart\nwait 1\nclick BtnTutoNext\nclick BtnTutoExit\nwait 3\nkey Escape\nclick BtnOk\nwait 1");
+		// the time the game was left reads an hour ahead of the clock
+		DateTime left = DateTime.Now.AddHours(1);
+		Dictionary<string, int> stamp = new Dictionary<string, int> { { "AP_Year", left.Year }, { "AP_Month", left.Month }, { "AP_Day", left.Day },
+			{ "AP_Hour", left.Hour }, { "AP_Minute", left.Minute }, { "AP_Second", left.Second } };
+		string[] prefs = System.IO.File.ReadAllLines(game.Prefs);
+		for (int i = 0; i < prefs.Length; i++)
+		{
+			string[] parts = prefs[i].Split('\t');
+			if (stamp.ContainsKey(parts[0]))
+				prefs[i] = parts[0] + "\t" + parts[1] + "\t" + stamp[parts[0]];
+		}
+		System.IO.File.WriteAllLines(game.Prefs, prefs);
+		Has(game.Run(GameRun.ToMain + "screen Top"), "LtAp \"9\"");
 	}
 
 	[Fact]
