@@ -383,10 +383,11 @@ public class CReadyDlg : CDialogUI
 
         CAssStore assStore = CAssMgr.Inst.GetAssStore(iStoreId);
         List<CItem> tempItemList = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listItem;
-        // If several entries match, the last one with a positive count wins.
+        // If several entries match, the last one with a positive count wins; unselecting a booster
+        // taken from stock finds its entry even when that took the last one.
         for (int i = 0; i < tempItemList.Count; ++i)
         {
-            if (tempItemList[i].m_iID == assStore.m_nItemId && tempItemList[i].m_nCount > 0)
+            if (tempItemList[i].m_iID == assStore.m_nItemId && (tempItemList[i].m_nCount > 0 || nBeforeKeepCount[nToggleNum] != nLastKeepCount[nToggleNum]))
             {
                 nCount = i;
                 isTrue = true;

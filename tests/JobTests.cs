@@ -111,9 +111,27 @@ public class JobTests
 	[Fact]
 	public void ReadyDialogBuysBoostersWithGoldAndStartsTheStage()
 	{
-		string output = new GameRun().Run(Main + "click Stage01\nscreen ReadyDlg\ntoggle ToggleItem1 on\nscreen ShopDlg\nclick BtnGold1\nclick BtnOk\nwait 0.5\n"
-			+ "click BtnOkOnly\nclick BtnShopClose\ntoggle ToggleItem1 off\ntoggle ToggleItem1 on\nscreen Top\nclick BtnReadyStart\nwait 2");
+		// the account holds one combo booster: taken, put back and taken again, it costs no gold
+		GameRun game = new GameRun();
+		GiveItem(game.User, 4, 1);
+		string output = game.Run(Main + "click Stage01\nscreen ReadyDlg\ntoggle ToggleItem1 on\nscreen ShopDlg\nclick BtnGold1\nclick BtnOk\nwait 0.5\n"
+			+ "click BtnOkOnly\nclick BtnShopClose\ntoggle ToggleItem1 off\ntoggle ToggleItem1 on\n"
+			+ "toggle ToggleItem2 on\ntoggle ToggleItem2 off\ntoggle ToggleItem2 on\nscreen Top\nclick BtnReadyStart\nwait 2");
 		Has(output, "LtStage \"Stage 01\"", "BtnGold1", "LtGold \"500\"", "< 201>", "CReadyState.onEnter");
+	}
+
+	/// <summary>The stand-in server's account of user gets count of item, as a gift would.</summary>
+	static void GiveItem(string user, int itemId, int count)
+	{
+		using (System.Net.Http.HttpClient http = new System.Net.Http.HttpClient())
+		{
+			Func<string, Dictionary<string, string>, string> post = (path, form) => http.PostAsync("http://game.server.example/game_mine/" + path,
+				new System.Net.Http.FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+			string login = post("login/index.php", new Dictionary<string, string> { { "id", user }, { "nick", user } });
+			string key = System.Text.Json.JsonDocument.Parse(login).RootElement.GetProperty("key").GetString();
+			post("set/shop/itembuyinstage.php", new Dictionary<string, string> { { "key", key }, { "ap", "10" }, { "gamemoney", "0" },
+				{ "itemdata", "[{\"itemid\":\"" + itemId + "\",\"itemcount\":\"" + count + "\"}]" } });
+		}
 	}
 
 	[Fact]
