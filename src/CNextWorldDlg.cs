@@ -106,6 +106,7 @@ public class CNextWorldDlg : CDialogUI
         {
             m_IsMsgBox = false;
         }
+        m_IsMsgBox = false;
         Destroy(m_MsgBox1.gameObject);
     }
 
@@ -149,6 +150,7 @@ public class CNextWorldDlg : CDialogUI
         {
             m_IsMsgBox = false;
         }
+        m_IsMsgBox = false;
         Destroy(m_MsgBox3.gameObject);
     }
 
@@ -172,6 +174,7 @@ public class CNextWorldDlg : CDialogUI
             string text = _STR.GetString(259); // 보유 정액 %d. 이 게임을 이용하려면 %d가 필요합니다. 구입하시겠습니까?"
 
             m_MsgBox1 = _DEF.CreateMsgBox((int)EMSGBOXTYPE.TOKEN, text, CSingletonObj<CGameMgr>.Inst.GetMainScene().transform, ClickMsgBox1);
+            m_IsMsgBox = true;
         }
         else if (go == m_Buttons[(int)EBUTTON.CASH].gameObject)
         {
@@ -180,6 +183,7 @@ public class CNextWorldDlg : CDialogUI
 
             string text = _STR.GetString(259); // 보유 정액 %d. 이 게임을 이용하려면 %d가 필요합니다. 구입하시겠습니까?"
             m_MsgBox3 = _DEF.CreateMsgBox((int)EMSGBOXTYPE.TOKEN, text, CSingletonObj<CGameMgr>.Inst.GetMainScene().transform, ClickMsgBox3);
+            m_IsMsgBox = true;
         }
 
     }

@@ -182,12 +182,13 @@ public class JobTests
 	[Fact]
 	public void NextWorldNeedsTokensOrCash()
 	{
-		string output = new GameRun().Run(Main + "click BtnLovePotion\nclick BtnPotionNextWorld\nclick BtnNextWorldToken\nclick BtnOk\nwait 0.2\n"
-			+ "screen MsgBox(Clone)\nclick BtnOkOnly\nclick BtnLovePotion\nclick BtnPotionNextWorld\nclick BtnNextWorldCash\nclick BtnOk\nwait 0.3\n"
+		// the token button tapped twice opens one confirm box, and none is left after the answer
+		string output = new GameRun().Run(Main + "click BtnLovePotion\nclick BtnPotionNextWorld\nclick BtnNextWorldToken\nclick BtnNextWorldToken\nclick BtnOk\nwait 0.2\n"
+			+ "screen MsgBox(Clone)\nclick BtnOkOnly\nscreen MsgBox(Clone)\nclick BtnLovePotion\nclick BtnPotionNextWorld\nclick BtnNextWorldCash\nclick BtnOk\nwait 0.3\n"
 			+ "click BtnOkOnly\nwait 0.3\nscreen Top\n"
 			// with 200 cash the 800 of the next world is refused before anything is posted
 			+ "click BtnLovePotion\nclick BtnPotionNextWorld\nclick BtnNextWorldCash\nclick BtnOk\nwait 0.3\nscreen MsgBox(Clone)\nclick BtnOkOnly\nwait 0.3\nscreen Top");
-		Has(output, "보유 Token이 부족합니다.", "LtCash \"200\"", "m_txtWorld \"2 WORLD\"");
+		Has(output, "보유 Token이 부족합니다.", "no active object MsgBox(Clone)", "LtCash \"200\"", "m_txtWorld \"2 WORLD\"");
 		string[] tops = output.Split("> screen Top");
 		Assert.Contains("LtCash \"200\"", tops[2]);
 		Assert.Contains("m_txtWorld \"2 WORLD\"", tops[2]);
