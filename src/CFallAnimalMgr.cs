@@ -73,7 +73,7 @@ public class CFallAnimalInfoList
 	}
 
 	/// <summary>
-	/// Each animal gets a distinct column in 0..8.
+	/// Each animal gets a column in 0..8, distinct for the first nine.
 	/// </summary>
 	private void SetFallAnimalPosition()
 	{
@@ -88,11 +88,15 @@ public class CFallAnimalInfoList
 	}
 	
 	/// <summary>
-	/// Random.Range with int bounds excludes 9, so only 9 columns exist; with ten or more animals
-	/// every column is taken and this recursion never ends.
+	/// Random.Range with int bounds excludes 9, so only 9 columns exist; once every column is taken
+	/// they are handed out again.
 	/// </summary>
 	private int CalculateFallAnimalTilePosX(ref List<int> listResult)
 	{
+		if (listResult.Count >= 9)
+		{
+			listResult.Clear();
+		}
 		int randNum = UnityEngine.Random.Range(0, 9);
 		if (listResult.Contains(randNum) == false)
 		{

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 /// <summary>The rules the jobs rest on, through the game's own classes as CGameMgr joins them.</summary>
@@ -154,5 +156,26 @@ public class RulesTests
 		Assert.Equal(500, stage.nScore);
 		Assert.Equal(3, stage.nHeart);
 		Assert.Equal(1, stage.nWorldId);
+	}
+
+	[Fact]
+	public void TenFallingAnimalsTakeTheNineColumnsThenShareThem()
+	{
+		CGameMgr game = Round(13);
+		CAssMission mission = CAssMgr.Inst.GetAssMission(game.GameInfo.CurStageIdx);
+		int nCount = mission.m_kFallObjIds.Count;
+		try
+		{
+			mission.m_kFallObjIds.Add(mission.m_kFallObjIds[0]);
+			CFallAnimalInfoList list = new CFallAnimalInfoList();
+			list.Initialize();
+			Assert.Equal(10, list.m_listAnimal.Count);
+			Assert.Equal(9, list.m_listAnimal.Take(9).Select(a => a.m_xTilePos).Distinct().Count());
+			Assert.InRange(list.m_listAnimal[9].m_xTilePos, 0, 8);
+		}
+		finally
+		{
+			mission.m_kFallObjIds.RemoveRange(nCount, mission.m_kFallObjIds.Count - nCount);
+		}
 	}
 }
