@@ -32,7 +32,8 @@ public class CShakeBg : MonoBehaviour
     }
     public void OnPlay()
     {
-        OnPlay(targetTransform.localPosition);
+        // A shake still running keeps its rest position rather than the jittered one.
+        OnPlay(shake > 0 ? originalPos : targetTransform.localPosition);
     }
 
     void Update()
@@ -40,8 +41,8 @@ public class CShakeBg : MonoBehaviour
         if (shake > 0)
         {
 			Vector3 vPos = originalPos + Random.insideUnitSphere * shakeAmount;
-			// Z is zeroed so the jitter stays in the screen plane.
-			vPos.z = 0;
+			// Z stays at the rest depth so the jitter stays in the screen plane.
+			vPos.z = originalPos.z;
 			targetTransform.localPosition = vPos;
 
 			shake -= Time.deltaTime * decreaseFactor;

@@ -178,4 +178,19 @@ public class RulesTests
 			mission.m_kFallObjIds.RemoveRange(nCount, mission.m_kFallObjIds.Count - nCount);
 		}
 	}
+
+	[Fact]
+	public void ShakeStartedAgainWhileShakingEndsAtTheRestPosition()
+	{
+		GameObject go = new GameObject("Bg");
+		go.transform.localPosition = new Vector3(5, 7, 3);
+		CShakeBg shake = go.AddComponent<CShakeBg>();
+		shake.OnPlay();
+		Engine.Frame(0.1f);
+		shake.OnPlay();
+		for (int i = 0; i < 20; i++)
+			Engine.Frame(0.1f);
+		Assert.Equal(new Vector3(5, 7, 3), go.transform.localPosition);
+		Object.Destroy(go);
+	}
 }
