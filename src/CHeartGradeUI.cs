@@ -82,6 +82,8 @@ public class CHeartGradeUI : MonoBehaviour
 
     public void Reset()
     {
+        m_nCurGrade = 3;
+        m_nPrvGrade = 3;
         m_HeartProgress.fillAmount = 1f;
         m_HeartBackProgress.fillAmount = 1f;
     }
