@@ -238,10 +238,11 @@ public class CMapInfo
 				for (int j = 0; j < xSize; ++j) {
 					int index = i * xSize + j;
 					kVtMasterList.Add ((int)CTileNo.ETILETYPE.eNormal);
+					if (IsWall (index))
+						kVtMasterList [index] = (int)CTileNo.ETILETYPE.eWall;
 					for (int k = 0; k < kVtTempList.Count; ++k) {
 						// A tile that is both a wall and a listed mine ends up as whichever check
-						// the last list entry hits. Walls are only marked while the mine list is
-						// non-empty.
+						// the last list entry hits.
 						if (index == kVtTempList [k]) {
 							kVtMasterList [index] = (int)CTileNo.ETILETYPE.eMine;
 						} else if (IsWall (index)) {
