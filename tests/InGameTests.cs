@@ -28,21 +28,21 @@ public class InGameTests
 	[Fact]
 	public void StageIsPlayedFromTheFreeLookToTheSuccessDialog()
 	{
-		Has(Play("j6_play"), "TutorialDlg", "Combo \"1 COMBO\"", "Score \"200\"", "Value \"20/25\"", "ContinueDlg", "< 202>",
+		Has(Play("play"), "TutorialDlg", "Combo \"1 COMBO\"", "Score \"200\"", "Value \"20/25\"", "ContinueDlg", "< 202>",
 			"FlagCount \"x0\"", "< 301>", "RewardGold \"110\"", "Hearts3", "LtGold \"110\"", "LtCash \"990\"");
 	}
 
 	[Fact]
 	public void PauseRestartFailedDialogAndEscapeReturnToTheMap()
 	{
-		Has(Play("j6_fail"), "PauseDlg", "Score \"200\"", "Score \"0.00\"", "ContinueDlg", "FailedDlg", "ReadyDlg", "FailedDlg",
+		Has(Play("fail"), "PauseDlg", "Score \"200\"", "Score \"0.00\"", "ContinueDlg", "FailedDlg", "ReadyDlg", "FailedDlg",
 			"Admob interstitial shown", "메인 화면으로 돌아가시겠습니까?", "LtAp \"5\"", "LtAp \"4\"");
 	}
 
 	[Fact]
 	public void EachMissionTypeCountsOnTheHudAndTheHeartsOpenTheNextWorld()
 	{
-		Has(Play("j6_missions"), "Value \"70/70\"", "STAGE 2", "Value \"4/4\"", "STAGE 7", "Value \"3/3\"", "STAGE 8", "STAGE 11",
+		Has(Play("missions"), "Value \"70/70\"", "STAGE 2", "Value \"4/4\"", "STAGE 7", "Value \"3/3\"", "STAGE 8", "STAGE 11",
 			"SubValue \"18/20\"", "SubValue \"20/20\"", "STAGE 12", "Value \"36/36\"", "STAGE 14", "Value \"2/2\"", "STAGE 15",
 			"m_txtTokenCount \"20\"", "< 204>", "다음 월드로 이동합니다.", "m_txtWorld \"2 WORLD\"");
 	}
@@ -50,14 +50,14 @@ public class InGameTests
 	[Fact]
 	public void SlotItemsBoostersPetsAndFieldItemsWork()
 	{
-		Has(Play("j7_items"), "< 202>", "Eff_Glass", "< 202>", "Eff_SuperGlass", "Eff_Shield", "Eff_ComboKeep", "AddScore \"+10%\"",
+		Has(Play("items"), "< 202>", "Eff_Glass", "< 202>", "Eff_SuperGlass", "Eff_Shield", "Eff_ComboKeep", "AddScore \"+10%\"",
 			"Eff_WallRemove", "구입할 수 없습니다.");
 	}
 
 	[Fact]
 	public void FallingAnimalsDieOnOpenGroundAndTheMissionCountsThem()
 	{
-		string output = Play("j8_animals");
+		string output = Play("animals");
 		Has(output, "Eff_Shield", "STAGE 13", "Hearts1");
 		string[] boards = output.Split("> screen MapUI");
 		Func<string, int> animals = board => System.Text.RegularExpressions.Regex.Matches(board.Split("\n> ")[0], @"\(Clone\) \[(Chick|Rabbit|Piglet)\]").Count;
@@ -69,6 +69,6 @@ public class InGameTests
 	[Fact]
 	public void ForcedTutorialRunsToItsEndAndBackToTheMap()
 	{
-		Has(Play("j9_forcetuto"), "Tuto1", "CResultState.onEnter", "< 202>", "Tuto4", "Tuto14", "LtCash \"990\"", "LtAp \"10\"");
+		Has(Play("forcetuto"), "Tuto1", "CResultState.onEnter", "< 202>", "Tuto4", "Tuto14", "LtCash \"990\"", "LtAp \"10\"");
 	}
 }
