@@ -64,12 +64,12 @@ public class CApUI : CDialogUI
 		if ( CSingletonObj<CGameMgr>.Inst.m_IsReceived ) {
 			if (CSingletonObj<CGameMgr>.Inst.m_IsAccessFailed) {				
 				string kMsg = _STR.GetString( 263 );
-				m_MsgBox2 = _DEF.CreateMsgBox( 1, kMsg, CSingletonObj<CGameMgr>.Inst.GetMainScene().transform, ClickMsgBox2 );
+				m_MsgBox2 = _DEF.CreateMsgBox( _MsgBoxUI.EBTNTYPE.OK, kMsg, CSingletonObj<CGameMgr>.Inst.GetMainScene().transform, ClickMsgBox2 );
 			} else {
 				m_FuncAp();
 				m_FuncCash();
 				string kMsg = _STR.GetString( 194 );
-				m_MsgBox2 = _DEF.CreateMsgBox( 1, kMsg, CSingletonObj<CGameMgr>.Inst.GetMainScene().transform, ClickMsgBox2 );
+				m_MsgBox2 = _DEF.CreateMsgBox( _MsgBoxUI.EBTNTYPE.OK, kMsg, CSingletonObj<CGameMgr>.Inst.GetMainScene().transform, ClickMsgBox2 );
 			}
 			CSingletonObj<CGameMgr>.Inst.m_IsReceived = false;
 		}

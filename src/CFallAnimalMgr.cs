@@ -93,11 +93,11 @@ public class CFallAnimalInfoList
 	/// </summary>
 	private int CalculateFallAnimalTilePosX(ref List<int> listResult)
 	{
-		if (listResult.Count >= 9)
+		if (listResult.Count >= CMapInfo.DEFAULT_TILEX_SIZE)
 		{
 			listResult.Clear();
 		}
-		int randNum = UnityEngine.Random.Range(0, 9);
+		int randNum = UnityEngine.Random.Range(0, CMapInfo.DEFAULT_TILEX_SIZE);
 		if (listResult.Contains(randNum) == false)
 		{
 			listResult.Add(randNum);
@@ -320,7 +320,7 @@ public class CFallAnimalMgr
                 else if (gameInfo.IsExistShieldPet() == true)
                 {
                     CTileUI kTileUI = mapUI.GetTileUI(kAnimal.m_xTilePos, kAnimal.m_yTilePos);
-                    gameInfo.OnUsePetItemFunc(3, 0);
+                    gameInfo.OnUsePetItemFunc((int)CAssItem.EItemType.eItem_Shield, 0);
                     CItem kItem = new CItem((int)CItem.EOUTITEM.SHIELD, 0);
                     mapUI.OnOutItemUsed(kItem, kTileUI, true);
                 }

@@ -43,8 +43,8 @@ public class CGameInfo
 	public void Initialize()
 	{
 		m_kSlotItems.Clear();
-		AddSlotItem( (int)EITEMSLOT.SLOT_1, CItemSlotUI.DITEMID_READINGGLASS1, 16 );
-		AddSlotItem( (int)EITEMSLOT.SLOT_2, CItemSlotUI.DITEMID_READINGGLASS3, 17 );
+		AddSlotItem( (int)EITEMSLOT.SLOT_1, CItemSlotUI.DITEMID_READINGGLASS1, (int)CServerAdapter.EPRODUCTTYPE.eProductInGameOutSlot1 );
+		AddSlotItem( (int)EITEMSLOT.SLOT_2, CItemSlotUI.DITEMID_READINGGLASS3, (int)CServerAdapter.EPRODUCTTYPE.eProductInGameOutSlot2 );
 	}
 
 	private void AddSlotItem( int iSlot, int iItemId, int iStoreId )

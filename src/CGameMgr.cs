@@ -381,20 +381,17 @@ public class CGameMgr : CSingletonObj<CGameMgr>
     {
         if (bContinueGame)
         {
-            int type = (int)CServerAdapter.EPRODUCTTYPE.eProductGameContinue;
-            CSingleton<CServerConn>.Inst.m_ServerkAdapter.RequestToServer_ItemUseInGame(type);
+            CSingleton<CServerConn>.Inst.m_ServerkAdapter.RequestToServer_ItemUseInGame((int)CServerAdapter.EPRODUCTTYPE.eProductGameContinue);
             return;
         }
         else {
-            if (iSlot == 1)
+            if (iSlot == (int)CGameInfo.EITEMSLOT.SLOT_1)
             {
-                int type = (int)CServerAdapter.EPRODUCTTYPE.eProductInGameOutSlot1;
-                CSingleton<CServerConn>.Inst.m_ServerkAdapter.RequestToServer_ItemUseInGame(type);
+                CSingleton<CServerConn>.Inst.m_ServerkAdapter.RequestToServer_ItemUseInGame((int)CServerAdapter.EPRODUCTTYPE.eProductInGameOutSlot1);
             }
-            else if (iSlot == 2)
+            else if (iSlot == (int)CGameInfo.EITEMSLOT.SLOT_2)
             {
-                int type = (int)CServerAdapter.EPRODUCTTYPE.eProductInGameOutSlot2;
-                CSingleton<CServerConn>.Inst.m_ServerkAdapter.RequestToServer_ItemUseInGame(type);
+                CSingleton<CServerConn>.Inst.m_ServerkAdapter.RequestToServer_ItemUseInGame((int)CServerAdapter.EPRODUCTTYPE.eProductInGameOutSlot2);
             }
         }
     }

@@ -428,7 +428,7 @@ public class CMainScene : CDialogUI
                 // the slot and the reward.
                 UnityAdsHelper.ShowRewardedAd();
                 UnityAdsHelper.SetCallback(RewardAfterAD);
-                m_iType = 1;
+                m_iType = (int)EAD.eUnityAds;
             }
             else
             {

@@ -257,8 +257,7 @@ public class CMapUI : CSimpleScrollUI
 		// free, whatever the player picked, and then clears the selected slot.
 		if(GameInfo.IsFirstTouch)
 		{
-			int	iSlot = 2;
-			OnUseSlotItem(iSlot, kTileUI);
+			OnUseSlotItem((int)CGameInfo.EITEMSLOT.SLOT_2, kTileUI);
 			
 			CSingletonObj<CGameMgr>.Inst.GameInfo.SetSelectedSlot(0);
 		}
@@ -268,8 +267,7 @@ public class CMapUI : CSimpleScrollUI
 			// pick applies to one tap only.
 			if(GameInfo.SelectedSlotIdx > 0)
 			{
-				int	iSlot = GameInfo.SelectedSlotIdx;
-				OnUseSlotItem(iSlot, kTileUI);
+				OnUseSlotItem(GameInfo.SelectedSlotIdx, kTileUI);
 			}
 			
 			CSingletonObj<CGameMgr>.Inst.GameInfo.SetSelectedSlot(0);
@@ -358,18 +356,18 @@ public class CMapUI : CSimpleScrollUI
                     // early, so it is not counted as a touch.
                     if (GameInfo.IsExistShieldItem())
 					{
-						OnOutItemUsed(GameInfo.FindOutItem(6), kTileUI);
+						OnOutItemUsed(GameInfo.FindOutItem((int)CItem.EOUTITEM.SHIELD), kTileUI);
 						return;
 					}
 
-					// A shield pet is only checked when there is no shield item. A temporary item
-					// with type value 6 stands in for it, and the true flag skips the out-item
+					// A shield pet is only checked when there is no shield item. A temporary shield
+					// item stands in for it, and the true flag skips the out-item
 					// bookkeeping.
 					if(GameInfo.IsExistShieldPet())
 					{
-						GameInfo.OnUsePetItemFunc(3);
+						GameInfo.OnUsePetItemFunc((int)CAssItem.EItemType.eItem_Shield);
 						
-						CItem	kShieldPetItem = new CItem(6, 0);
+						CItem	kShieldPetItem = new CItem((int)CItem.EOUTITEM.SHIELD, 0);
 						OnOutItemUsed(kShieldPetItem, kTileUI, true);
 						return;
 					}
@@ -408,9 +406,9 @@ public class CMapUI : CSimpleScrollUI
 		CMissionInfo kMissionInfo = CSingletonObj<CGameMgr>.Inst.MissionInfo;
 		if(kMissionInfo.IsMissionType(CAssMission.EMISSIONTYPE.eSelfFlag))
 		{
-			if(kMissionInfo.m_kFieldSaveItems.ContainsKey(24))
+			if(kMissionInfo.m_kFieldSaveItems.ContainsKey(CMissionInfo.DITEMID_FLAG))
 			{
-				CItem kTempItem = kMissionInfo.m_kFieldSaveItems[24];
+				CItem kTempItem = kMissionInfo.m_kFieldSaveItems[CMissionInfo.DITEMID_FLAG];
 				if(kTempItem != null && kTempItem.m_nCount < 0)
 				{
 					bMissionResetType = true;
@@ -438,7 +436,7 @@ public class CMapUI : CSimpleScrollUI
 		if(kWallRemover != null && kWallRemover.m_nCount > 0)
 		{
 			CEffectMgr	kEffectMgr	= m_kGameScene.EffectMgr;
-			CSpineEffect kSpineEffect = kEffectMgr.PlayEffect(18, kTileUI.m_imgBg.transform, false);
+			CSpineEffect kSpineEffect = kEffectMgr.PlayEffect(CEffectMgr.DEFFECTID_WALLREMOVE, kTileUI.m_imgBg.transform, false);
 			// The tile is redrawn halfway through the effect, so it appears to open under the
 			// animation. The tile data changes right away, below.
 			float fDelay = kSpineEffect.GetAnimationLength() / 2;
@@ -463,7 +461,7 @@ public class CMapUI : CSimpleScrollUI
 		PrintTileAll();
 		
 		//사운드
-		CAssEffect kAssEffect = CSingletonObj<CAssMgr>.Inst.GetAssEffect(18);
+		CAssEffect kAssEffect = CSingletonObj<CAssMgr>.Inst.GetAssEffect(CEffectMgr.DEFFECTID_WALLREMOVE);
 		CSingleton<CSoundMgr>.Inst.SetSFX(kAssEffect.m_iSoundId);
 	}
 
@@ -540,22 +538,22 @@ public class CMapUI : CSimpleScrollUI
 					
 					if(GameInfo.IsExistComboDefenceItem())
 					{
-						OnOutItemUsed(GameInfo.FindOutItem(1), kTileUI);
+						OnOutItemUsed(GameInfo.FindOutItem((int)CItem.EOUTITEM.COMBO_DEFENCE), kTileUI);
 						return;
 					}
 
 					// 콤보 지키기 팻
 					if(GameInfo.IsExistComboDefencePet())
 					{
-						GameInfo.OnUsePetItemFunc(1);
+						GameInfo.OnUsePetItemFunc((int)CAssItem.EItemType.eItem_DefenceComobFailed);
 						
-						CItem	kDefenceComboPetItem = new CItem(1, 0);
+						CItem	kDefenceComboPetItem = new CItem((int)CItem.EOUTITEM.COMBO_DEFENCE, 0);
 						OnOutItemUsed(kDefenceComboPetItem, kTileUI, true);
 						return;
 					}
 					
 					GameInfo.ClearComboCount();
-					CSingletonObj<CGameMgr>.Inst.MissionInfo.ResetMissionValue(6);
+					CSingletonObj<CGameMgr>.Inst.MissionInfo.ResetMissionValue((int)CAssMissionCondition.ETYPE.eComboCount);
 					CSingleton<CSoundMgr>.Inst.SetSFX(9);
 				}
 				
@@ -577,7 +575,7 @@ public class CMapUI : CSimpleScrollUI
 				if(kCrashedTileNo.TileType == (int)CTileNo.ETILETYPE.eMine)
 				{
 					kMineTileUI = GetTileUI(kCrashedTileNo.m_x, kCrashedTileNo.m_y);
-					OnOutItemUsed(GameInfo.FindOutItem(6), kMineTileUI);
+					OnOutItemUsed(GameInfo.FindOutItem((int)CItem.EOUTITEM.SHIELD), kMineTileUI);
 				}
 			}
 
@@ -813,11 +811,11 @@ public class CMapUI : CSimpleScrollUI
 
 	public void OnUseSlotItem(int iSlot, CTileUI kTileUI)
 	{
-		if(iSlot == 1)
+		if(iSlot == (int)CGameInfo.EITEMSLOT.SLOT_1)
 		{
 			OnUseSlotItem_ReadingGlass1(kTileUI, false);
 		}
-		else if(iSlot == 2)
+		else if(iSlot == (int)CGameInfo.EITEMSLOT.SLOT_2)
 		{
 			// It is free only on the first touch. In that case the touch is counted here because
 			// the normal tap path is skipped.
@@ -835,8 +833,7 @@ public class CMapUI : CSimpleScrollUI
 	{
 		CSaveInfo kSaveInfo = CSingletonObj<CGameMgr>.Inst.SaveInfo;
 		
-		int iAssetStoreId = 16;
-		CAssStore kAssStore = CSingletonObj<CAssMgr>.Inst.GetAssStore(iAssetStoreId);
+		CAssStore kAssStore = CSingletonObj<CAssMgr>.Inst.GetAssStore((int)CServerAdapter.EPRODUCTTYPE.eProductInGameOutSlot1);
 		// The price is checked against cash, deducted locally, then reported to the server. A free
 		// use skips all three.
 		if(kSaveInfo.m_nCash >= kAssStore.m_nPrice || bFree)
@@ -856,7 +853,7 @@ public class CMapUI : CSimpleScrollUI
 			{
 				kCenterTileUI = kTileUI;
 			}
-			CAssItem kAssItem = CSingletonObj<CAssMgr>.Inst.GetAssItem(3);
+			CAssItem kAssItem = CSingletonObj<CAssMgr>.Inst.GetAssItem(CItemSlotUI.DITEMID_READINGGLASS1);
 			m_kGameScene.EffectMgr.PlayEffect(kAssItem.m_nEffectId, kCenterTileUI.transform, false);
 
 			CAssEffect kAssEffect = CSingletonObj<CAssMgr>.Inst.GetAssEffect(kAssItem.m_nEffectId);
@@ -879,8 +876,7 @@ public class CMapUI : CSimpleScrollUI
 	{
 		CSaveInfo kSaveInfo = CSingletonObj<CGameMgr>.Inst.SaveInfo;
 		
-		int iAssetStoreId = 17;
-		CAssStore kAssStore = CSingletonObj<CAssMgr>.Inst.GetAssStore(iAssetStoreId);
+		CAssStore kAssStore = CSingletonObj<CAssMgr>.Inst.GetAssStore((int)CServerAdapter.EPRODUCTTYPE.eProductInGameOutSlot2);
 		if(kSaveInfo.m_nCash >= kAssStore.m_nPrice || bFree)
 		{
 			if(!bFree)
@@ -897,7 +893,7 @@ public class CMapUI : CSimpleScrollUI
 			{
 				kCenterTileUI = kTileUI;
 			}
-			CAssItem kAssItem = CSingletonObj<CAssMgr>.Inst.GetAssItem(5);
+			CAssItem kAssItem = CSingletonObj<CAssMgr>.Inst.GetAssItem(CItemSlotUI.DITEMID_READINGGLASS3);
 			m_kGameScene.EffectMgr.PlayEffect(kAssItem.m_nEffectId, kCenterTileUI.transform, false);
 
 			CAssEffect kAssEffect = CSingletonObj<CAssMgr>.Inst.GetAssEffect(kAssItem.m_nEffectId);
@@ -1053,15 +1049,15 @@ public class CMapUI : CSimpleScrollUI
 		CAssItem kAssItem = CSingletonObj<CAssMgr>.Inst.GetAssItem(kTileUI.TileInfo.ItemId);
 		switch(kAssItem.m_nItemType)
 		{
-		case 10:	OnFiledItemClicked_TouchLimitCountIncrease(kTileUI, kAssItem);	break;
-		case 5:		OnFiledItemClicked_Key(kTileUI, kAssItem);						break;
-		case 6:		OnFiledItemClicked_TreasureBox(kTileUI, kAssItem);				break;
-		case 15:	OnFiledItemClicked_LoveDrug(kTileUI, kAssItem);					break;
-		case 21:	OnFiledItemClicked_FlagNumIncrease(kTileUI, kAssItem);			break;
-		case 22:	OnFiledItemClicked_WallRemove(kTileUI, kAssItem);				break;
-		case 23:	OnFiledItemClicked_GoldGet(kTileUI, kAssItem);					break;
-		case 8:		OnFiledItemClicked_RestoreTileAll(kTileUI, kAssItem);			break;
-		case 9:		OnFiledItemClicked_DefenceRestoreTile(kTileUI, kAssItem);		break;
+		case (int)CAssItem.EItemType.eItem_TouchLimitIncrease:	OnFiledItemClicked_TouchLimitCountIncrease(kTileUI, kAssItem);	break;
+		case (int)CAssItem.EItemType.eItem_Key:		OnFiledItemClicked_Key(kTileUI, kAssItem);						break;
+		case (int)CAssItem.EItemType.eItem_TreasureBox:		OnFiledItemClicked_TreasureBox(kTileUI, kAssItem);				break;
+		case (int)CAssItem.EItemType.eItem_LoveDrug:	OnFiledItemClicked_LoveDrug(kTileUI, kAssItem);					break;
+		case (int)CAssItem.EItemType.eItem_FlagNumIncrease:	OnFiledItemClicked_FlagNumIncrease(kTileUI, kAssItem);			break;
+		case (int)CAssItem.EItemType.eItem_WallRemove:	OnFiledItemClicked_WallRemove(kTileUI, kAssItem);				break;
+		case (int)CAssItem.EItemType.eItem_GoldGet:	OnFiledItemClicked_GoldGet(kTileUI, kAssItem);					break;
+		case (int)CAssItem.EItemType.eItem_RestoreTileALL:		OnFiledItemClicked_RestoreTileAll(kTileUI, kAssItem);			break;
+		case (int)CAssItem.EItemType.eItem_DefenceRestoreTile:		OnFiledItemClicked_DefenceRestoreTile(kTileUI, kAssItem);		break;
 		}
 		
 		return true;

@@ -310,19 +310,19 @@ public class CReadyDlg : CDialogUI
         {
             if (m_Toggles[i].value)
             {
-                if (i == 0)
+                if (i == (int)ETOGGLE.ITEM_1)
                 {
                     usedItemIdList.Add((int)EITEMID.SCOREUP);
                 }
-                else if (i == 1)
+                else if (i == (int)ETOGGLE.ITEM_2)
                 {
                     usedItemIdList.Add((int)EITEMID.COMBO10);
                 }
-                else if (i == 2)
+                else if (i == (int)ETOGGLE.ITEM_3)
                 {
                     usedItemIdList.Add((int)EITEMID.DEFENSE);
                 }
-                else if (i == 3)
+                else if (i == (int)ETOGGLE.ITEM_4)
                 {
                     usedItemIdList.Add((int)EITEMID.KEEPCOMBO);
                 }

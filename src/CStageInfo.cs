@@ -13,8 +13,8 @@ public class CStageInfo : CDialogUI
     {
         int iWorld = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_iNowWorld;
         int nPlayerChapter = int.Parse(gameObject.name.Substring(5, 2));
-        m_nIdx = nPlayerChapter + (20 * (iWorld -1));
-        if (CSingletonObj<CGameMgr>.Inst.SaveInfo.m_iLastStage % 20 == 0)
+        m_nIdx = nPlayerChapter + ((int)CGameMgr.EINFO.eMAX_STAGE * (iWorld -1));
+        if (CSingletonObj<CGameMgr>.Inst.SaveInfo.m_iLastStage % (int)CGameMgr.EINFO.eMAX_STAGE == 0)
         {
             if (CSingletonObj<CGameMgr>.Inst.SaveInfo.m_iLastStage == m_nIdx)
             {

@@ -34,8 +34,8 @@ public class CStageStateUI : CDialogUI
         if (nStageIdx <= (CSingletonObj<CGameMgr>.Inst.SaveInfo.m_iLastStage + 1))
         {
             m_Heart.gameObject.SetActive(true);
-            m_Stage[0].gameObject.SetActive(false);
-            m_Stage[1].gameObject.SetActive(true);            
+            m_Stage[(int)ESTAGE.eDisable].gameObject.SetActive(false);
+            m_Stage[(int)ESTAGE.eNormal].gameObject.SetActive(true);            
 
             for (int i = 0; i < CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listStageInfo.Count; ++i) //리스트카운트만큼 반복
             {   
@@ -55,8 +55,8 @@ public class CStageStateUI : CDialogUI
         if (nStageIdx == 999)
         {
             m_Heart.gameObject.SetActive(false);
-            m_Stage[0].gameObject.SetActive(false);
-            m_Stage[1].gameObject.SetActive(true);
+            m_Stage[(int)ESTAGE.eDisable].gameObject.SetActive(false);
+            m_Stage[(int)ESTAGE.eNormal].gameObject.SetActive(true);
         }
     }
 

@@ -165,7 +165,7 @@ public class CStageUI : CDialogUI
         MonoBehaviour.print(CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listStageInfo.Count+" "+iLastWorld+" ");
         int nClearWorldStageCount = 0;
 
-        for (int i = 20 * (iLastWorld - 1); i < CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listStageInfo.Count; ++i)
+        for (int i = (int)CGameMgr.EINFO.eMAX_STAGE * (iLastWorld - 1); i < CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listStageInfo.Count; ++i)
         {
             if (CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listStageInfo[i].nWorldId == iLastWorld)
             {
@@ -173,7 +173,7 @@ public class CStageUI : CDialogUI
             }
         }
         MonoBehaviour.print(nClearWorldStageCount);
-        if (nClearWorldStageCount == 20)
+        if (nClearWorldStageCount == (int)CGameMgr.EINFO.eMAX_STAGE)
         {            
             return true;
         }

@@ -35,7 +35,7 @@ public class CTileScrollPointer : MonoBehaviour
     {
         CMapInfo kMapInfo = CSingletonObj<CGameMgr>.Inst.MapInfo;
 
-        if(kMapInfo.TileNumX > 9)
+        if(kMapInfo.TileNumX > CMapInfo.DEFAULT_TILEX_SIZE)
         {
             // 왼쪽.
 			float xPos = m_kMapUI.transform.localPosition.x;

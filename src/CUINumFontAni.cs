@@ -56,8 +56,8 @@ public class CUINumFontAni : CUINumFont
         base.SetNumber(nNum, bForce);
         if (m_kBgSprite != null)
         {
-            // The background spans the digits plus 60 units, which is DMARGIN on each side.
-            m_kBgSprite.width = (int)(this.GetWidth() + 60.0f);
+            // The background spans the digits plus DMARGIN on each side.
+            m_kBgSprite.width = (int)(this.GetWidth() + DMARGIN * 2);
 
             if (m_objCurNums.Count > 0)
             {
