@@ -53,7 +53,7 @@ public class CEffectMgr : MonoBehaviour
     public CSpineEffect CreateEffect(int iEffectID, Transform trParent)
     {
         GameObject kPrefab = GetEffectPrefab(iEffectID);
-        GameObject cloneObject = Instantiate(kPrefab) as GameObject;       
+        GameObject cloneObject = Instantiate(kPrefab);       
         _DEF.SetAttachToParent(cloneObject, trParent.gameObject, kPrefab.transform);
         CSpineEffect kSpEff = cloneObject.GetComponent<CSpineEffect>();
         kSpEff.Initialize(iEffectID);

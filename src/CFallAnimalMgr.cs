@@ -212,7 +212,7 @@ public class CFallAnimalMgr
 
 		for (int i=0; i<m_listAnimalMesh.Count; ++i)
 		{
-			GameObject cloneObject = UnityEngine.Object.Instantiate(kPrefab) as GameObject;
+			GameObject cloneObject = UnityEngine.Object.Instantiate(kPrefab);
 			CFallAnimalLineUI kPointer = cloneObject.GetComponent<CFallAnimalLineUI>();
 			Vector3 vecTargetLocalPos = new Vector3();
 			vecTargetLocalPos = kPrefab.transform.localPosition;
@@ -262,7 +262,7 @@ public class CFallAnimalMgr
 			return null;
 		}
 		GameObject prefab = m_kPrefabAnimals[iFallAnimalAssetID];
-		GameObject copy = UnityEngine.Object.Instantiate(prefab) as GameObject;
+		GameObject copy = UnityEngine.Object.Instantiate(prefab);
 		copy.transform.parent = trParent;
 		copy.transform.localPosition = Vector3.zero;
 		copy.transform.localScale = prefab.transform.localScale;

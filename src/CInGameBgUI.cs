@@ -29,7 +29,7 @@ public class CInGameBgUI : CBaseUI
         // name.
         string          strPath         = DPREFAB_PATH + assWorld.m_sBgMeshName;
         GameObject      resBg           = Resources.Load(strPath) as GameObject;
-        m_goBg                          = Instantiate(resBg) as GameObject;
+        m_goBg                          = Instantiate(resBg);
         // The new copy is attached under this object using the prefab's own transform.
         _DEF.SetAttachToParent(m_goBg, gameObject, resBg.transform);
     }

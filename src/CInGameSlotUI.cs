@@ -42,7 +42,7 @@ public class CInGameSlotUI : MonoBehaviour {
         // Every slot item's id must match a slot child, or the indexer throws.
         for (int i=0; i<CSingletonObj<CGameMgr>.Inst.GameInfo.m_kSlotItems.Count; ++i)
         {
-            CSlotItem       kData           = (CSlotItem) CSingletonObj<CGameMgr>.Inst.GameInfo.m_kSlotItems[i];
+            CSlotItem       kData           = CSingletonObj<CGameMgr>.Inst.GameInfo.m_kSlotItems[i];
             m_kSlotUIs[kData.m_iSlotID].SetSlotItem(kData);
         }
 

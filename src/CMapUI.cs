@@ -193,7 +193,7 @@ public class CMapUI : CSimpleScrollUI
 				
 				CTileNo	kTileNo = listTileNos[nTileY][nTileX];
 				
-				GameObject goTile = Instantiate(m_goTilePrefab) as GameObject;
+				GameObject goTile = Instantiate(m_goTilePrefab);
 				
 				aTileUI[nTileX] = goTile.GetComponent<CTileUI>();
 				aTileUI[nTileX].transform.parent = transform;
@@ -940,7 +940,7 @@ public class CMapUI : CSimpleScrollUI
 			return false;
 		}
 		
-		int iCurState = (int)m_kGameScene.GamePlayFSM.GetCurStateIndex();
+		int iCurState = m_kGameScene.GamePlayFSM.GetCurStateIndex();
 		if(iCurState == (int)CGamePlayFSM.EPLAYSTATE.eGAMMING || iCurState == (int)CGamePlayFSM.EPLAYSTATE.eFORCE_TUTORIAL)
 		{
 			return true;

@@ -175,7 +175,7 @@ public class CMissionValues : CBaseUI
         string sPath = DPATH_PREFAB_MISSIONVALUE + kAssMission.m_sMissionTypePFName;
 
         GameObject goPrefab = Resources.Load(sPath) as GameObject;
-        GameObject goMissionValue = GameObject.Instantiate(goPrefab) as GameObject;
+        GameObject goMissionValue = GameObject.Instantiate(goPrefab);
 
         goMissionValue.transform.parent = trParent;
 
@@ -218,7 +218,7 @@ public class CMissionValues : CBaseUI
         }
 
         GameObject goPrefab = Resources.Load(sPath) as GameObject;
-        GameObject goMissionValue = GameObject.Instantiate(goPrefab) as GameObject;
+        GameObject goMissionValue = GameObject.Instantiate(goPrefab);
 
         goMissionValue.transform.parent = trParent;
 

@@ -26,7 +26,7 @@ public class CResultUI : CDialogUI
     void Awake()
     {
 		m_SuccessAniPrefab = Resources.Load("Prefabs/4_InGame/MissionSuccess") as GameObject;
-		GameObject goAni = GameObject.Instantiate(m_SuccessAniPrefab) as GameObject;
+		GameObject goAni = GameObject.Instantiate(m_SuccessAniPrefab);
 		m_AniSuccess2 = goAni.GetComponent<CBaseAniPlayer>();
 		m_AniSuccess2.transform.parent = transform;
 		m_AniSuccess2.transform.localScale = m_SuccessAniPrefab.transform.localScale;

@@ -97,7 +97,7 @@ public class CServerAdapter
         
         try
         {
-            JsonData jsonEquip = JsonMapper.ToObject(data.ToString());
+            JsonData jsonEquip = JsonMapper.ToObject(data);
 
             // 결과
             string sResult = jsonEquip["result"].ToString();
@@ -722,13 +722,13 @@ public class CServerAdapter
 			return;
 		}
 
-		Debug.Log("< " + id.ToString()  +"> " + data.ToString());
+		Debug.Log("< " + id.ToString()  +"> " + data);
 		
 		int nResult = 0;
 		
 		try
 		{
-			JsonData json = JsonMapper.ToObject(data.ToString());
+			JsonData json = JsonMapper.ToObject(data);
 			
 			// 결과
 			string sResult = json["result"].ToString();
@@ -875,13 +875,13 @@ public class CServerAdapter
 			return;
 		}
 		
-		Debug.Log("< " + id.ToString()  +"> " + data.ToString());
+		Debug.Log("< " + id.ToString()  +"> " + data);
 		
 		int nResult = 0;
 		
 		try
 		{
-			JsonData json = JsonMapper.ToObject(data.ToString());
+			JsonData json = JsonMapper.ToObject(data);
 			
 			// 결과
 			string sResult = json["result"].ToString();
@@ -1006,13 +1006,13 @@ public class CServerAdapter
 			return;
 		}
 		
-		Debug.Log("< " + id.ToString()  +"> " + data.ToString());
+		Debug.Log("< " + id.ToString()  +"> " + data);
 		
 		int nResult = 0;
 		
 		try
 		{
-			JsonData json = JsonMapper.ToObject(data.ToString());
+			JsonData json = JsonMapper.ToObject(data);
 			
 			// 결과
 			string sResult = json["result"].ToString();
@@ -1110,13 +1110,13 @@ public class CServerAdapter
 			return;
 		}
 		
-		Debug.Log("< " + id.ToString()  +"> " + data.ToString());
+		Debug.Log("< " + id.ToString()  +"> " + data);
 		
 		int nResult = 0;
 		
 		try
 		{
-			JsonData json = JsonMapper.ToObject(data.ToString());
+			JsonData json = JsonMapper.ToObject(data);
 			
 			// 결과
 			string sResult = json["result"].ToString();
@@ -1268,13 +1268,13 @@ public class CServerAdapter
             return;
         }
 
-        Debug.Log("< " + id.ToString() + "> " + data.ToString());
+        Debug.Log("< " + id.ToString() + "> " + data);
 
         int nResult = 0;
 
         try
         {
-            JsonData json = JsonMapper.ToObject(data.ToString());
+            JsonData json = JsonMapper.ToObject(data);
 
             // 결과
             string sResult = json["result"].ToString();

@@ -134,14 +134,14 @@ public class CShopDlg : CDialogUI
     public virtual void ShowMessageBox1(int btnType, string sMsg)
     {
         m_IsMsgBox = true;
-        m_MsgBox1 = _DEF.CreateMsgBox((_MsgBoxUI.EBTNTYPE)btnType, sMsg, CSingletonObj<CGameMgr>.Inst.GetMainScene().transform, ClickMsgBox1);
+        m_MsgBox1 = _DEF.CreateMsgBox(btnType, sMsg, CSingletonObj<CGameMgr>.Inst.GetMainScene().transform, ClickMsgBox1);
 
     }
 
     public virtual void ShowMessageBox2(int btnType, string sMsg)
     {
         m_IsMsgBox = true;
-        m_MsgBox2 = _DEF.CreateMsgBox((_MsgBoxUI.EBTNTYPE)btnType, sMsg, CSingletonObj<CGameMgr>.Inst.GetMainScene().transform, ClickMsgBox2);
+        m_MsgBox2 = _DEF.CreateMsgBox(btnType, sMsg, CSingletonObj<CGameMgr>.Inst.GetMainScene().transform, ClickMsgBox2);
     }
 
     public void ReceiveServerData()

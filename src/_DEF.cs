@@ -79,7 +79,7 @@ public static class _DEF
 
 	public static GameObject CreateNGUIPrefab(GameObject goPrefab, GameObject goParent, Vector3 vPos)
 	{
-		GameObject go = Object.Instantiate(goPrefab) as GameObject;
+		GameObject go = Object.Instantiate(goPrefab);
 		go.transform.parent = goParent.transform;
 		go.transform.localPosition = vPos;
 		go.transform.localScale = goPrefab.transform.localScale;
