@@ -22,8 +22,7 @@ public class CAdStartUI : CBaseUI
 	{
 		Show( false );
 		CSingletonObj<CGameMgr>.Inst.GetMainScene().GetApUI().Show( true );
-		Component readyEffect = CSingletonObj<CGameMgr>.Inst.GetMainScene().GetReadyDlg() as Component;
-		CSingletonObj<CGameMgr>.Inst.GetMainScene().GetApUI().m_Component = readyEffect;
+		CSingletonObj<CGameMgr>.Inst.GetMainScene().GetApUI().m_Component = CSingletonObj<CGameMgr>.Inst.GetMainScene().GetReadyDlg();
 	}
 
 	public void OnClick_AdStart()

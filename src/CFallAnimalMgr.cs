@@ -214,8 +214,7 @@ public class CFallAnimalMgr
 		{
 			GameObject cloneObject = UnityEngine.Object.Instantiate(kPrefab);
 			CFallAnimalLineUI kPointer = cloneObject.GetComponent<CFallAnimalLineUI>();
-			Vector3 vecTargetLocalPos = new Vector3();
-			vecTargetLocalPos = kPrefab.transform.localPosition;
+			Vector3 vecTargetLocalPos = kPrefab.transform.localPosition;
 			vecTargetLocalPos.x = m_listAnimalMesh[i].transform.localPosition.x;
 			cloneObject.transform.parent = m_kMapUI.transform;
 			cloneObject.transform.localPosition = vecTargetLocalPos;

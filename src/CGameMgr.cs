@@ -243,7 +243,6 @@ public class CGameMgr : CSingletonObj<CGameMgr>
     /// </summary>
     public bool OnUsedItem_LoveDrug(CItem kItem)
     {
-        CAssItem kAssItem = kItem.GetAssetItem();
         int iValue = 1;
         MissionInfo.AddMissionValue((int)CAssMissionCondition.ETYPE.eFindItem, iValue);
         GameInfo.RemoveFieldItem(kItem);
@@ -277,9 +276,6 @@ public class CGameMgr : CSingletonObj<CGameMgr>
     /// </summary>
     public bool OnUsedItem_TreasureBox(CItem kItem)
     {
-        CAssItem kAssItem = kItem.GetAssetItem();
-        int iValue = kAssItem.m_nItemValue;
-
         CItem kAssItemKey = MissionInfo.GetFieldSaveItem(11);
         if( kAssItemKey != null && kAssItemKey.m_nCount >= 1)
         {

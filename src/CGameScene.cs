@@ -229,8 +229,7 @@ public class CGameScene : MonoBehaviour
     public void RestoreContinueGame()
     {
 		// Restore MapInfo, GameInfo
-		int iContinueAssetID = (int)CAssMgr.EASSET_SHOP_ID.CONTINUE;
-        CAssStore assContinue = CAssMgr.Inst.GetAssStore(iContinueAssetID);
+        CAssStore assContinue = CAssMgr.Inst.GetAssStore((int)CAssMgr.EASSET_SHOP_ID.CONTINUE);
 
 		// Cash is deducted here with no balance check at this point.
 		CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash -= assContinue.m_nPrice;

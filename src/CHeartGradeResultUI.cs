@@ -24,8 +24,6 @@ public class CHeartGradeResultUI : MonoBehaviour
 
     public void PrintHeartGrade()
     {
-        CGameInfo gameInfo = CGameMgr.Inst.GameInfo;
-
         int nCurGrade = CGameMgr.Inst.GameInfo.CalculateHeartGrade();
 
         // All hearts are hidden first so only the chosen grade shows.

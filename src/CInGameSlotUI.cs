@@ -105,7 +105,6 @@ public class CInGameSlotUI : MonoBehaviour {
             return false;
         }
 
-        int     iBeforeSlot     = CSingletonObj<CGameMgr>.Inst.GameInfo.SelectedSlotIdx;
         CItemSlotUI     kBeforeSlotUI   = m_kSlotUIs[iUnCheckSlot];
         // The other slot is always cleared, so two slots are never checked together.
         kBeforeSlotUI.SetChecked(false);

@@ -36,8 +36,7 @@ public class CMailDlg : CDialogUI
 		{
 			for(int i = 0; i < nListNum; i++)
 			{
-				Transform temp = _DEF.CreateNguiTPrefab( m_PfSlots[i], m_Parent, new Vector3( 0.0f, 0.0f, 0.0f ) );
-				m_MailLists.Add( temp );
+				m_MailLists.Add( _DEF.CreateNguiTPrefab( m_PfSlots[i], m_Parent, new Vector3( 0.0f, 0.0f, 0.0f ) ) );
 			}
 		}
 		else

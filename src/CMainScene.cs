@@ -150,10 +150,7 @@ public class CMainScene : CDialogUI
             // last viewed.
             CSingletonObj<CGameMgr>.Inst.SaveInfo.m_iNowWorld = ass.m_iWorld;
 
-            string sAtlasName = ass.m_sReadyAtlasName;
-            string sImgName = ass.m_sReadyImgName;
-
-            m_kReadyDlg.InitReadyInfo(nStageID, nHeart, sAtlasName, sImgName);
+            m_kReadyDlg.InitReadyInfo(nStageID, nHeart, ass.m_sReadyAtlasName, ass.m_sReadyImgName);
         }
 
         // The EP label and its parent are toggled together. Showing only the label would leave it
@@ -274,7 +271,6 @@ public class CMainScene : CDialogUI
         }
         else
         {
-            Dictionary<string, Spine.Animation> dicAnimationList = m_kSpineEffect.GetAnimationList();
             m_kSpineEffect.Stop();
         }
 

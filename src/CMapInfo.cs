@@ -85,8 +85,6 @@ public class CMapInfo
 	{
 		m_listTile.Clear();
 
-		CAssStage tAssStage = CSingletonObj<CGameMgr>.Inst.GameInfo.GetCurAssetStage ();
-
 		m_kMineIds.Clear ();
 		List<int> MineList = MakeMineList( nMineCount, xSize, ySize );
 		for( int iY=0; iY<ySize; ++iY )
@@ -521,7 +519,6 @@ public class CMapInfo
 			}
 		}
 
-		int nUsedFlagCount = CSingletonObj<CGameMgr>.Inst.GameInfo.UsedFlagsCount;
 		bool bMine = kTileNo.TileType == (int)CTileNo.ETILETYPE.eMine ? true : false;
 		if (kTileNo.TileState == (int)CTileNo.ETILESTATE.eFlaged) {
 			// Unstick

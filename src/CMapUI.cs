@@ -305,9 +305,7 @@ public class CMapUI : CSimpleScrollUI
 			DoStickFlagUI(kTileUI, false);
 			
 			//신규미션에서 플레그가 놓이는것은 몬스터 탈출이다.
-			CGameInfo kGameInfo = CSingletonObj<CGameMgr>.Inst.GameInfo;
-			CMissionInfo kMissoinInfo = CSingletonObj<CGameMgr>.Inst.MissionInfo;
-			if(kMissoinInfo.IsMissionType(CAssMission.EMISSIONTYPE.eFallAnimal))
+			if(CSingletonObj<CGameMgr>.Inst.MissionInfo.IsMissionType(CAssMission.EMISSIONTYPE.eFallAnimal))
 			{
 				m_kFallAnimalMgr.FallAnimalMove(kTileUI);
 				m_kGameScene.HudUI.PrintMissionScoreValue();
@@ -867,7 +865,6 @@ public class CMapUI : CSimpleScrollUI
 		else
 		{
 			string strMsg = _STR.GetString(105);
-			Transform kTransform = CSingletonObj<CGameMgr>.Inst.GetGameScene().EffectMgr.transform;
 			CSingletonObj<_MsgBoxUI>.Inst.OpenUI(_MsgBoxUI.EMBTYPE.MB_OKCANCEL, strMsg, transform.parent, CallBackMsgBox_ShortOfCashSlotItem);
 		}
 	}

@@ -428,9 +428,6 @@ public class CMissionValues : CBaseUI
 	{
 		int nCurStageIdx = CSingletonObj<CGameMgr>.Inst.GameInfo.CurStageIdx;
 		CAssMission kAssMission = CSingletonObj<CAssMgr>.Inst.GetAssMission(nCurStageIdx);
-        CMissionInfo kMissionInfo = CSingletonObj<CGameMgr>.Inst.MissionInfo;
-        string sDescMsg = _STR.GetString(kAssMission.m_nDescStringId);
-
-		return sDescMsg;
+		return _STR.GetString(kAssMission.m_nDescStringId);
 	}
 }

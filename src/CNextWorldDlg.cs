@@ -47,8 +47,6 @@ public class CNextWorldDlg : CDialogUI
     // Use this for initialization
     void Start()
     {
-        List<CSaveInfo.SStage> StageInfo = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listStageInfo;
-
         m_txtNowToken.text = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nOwnHeart.ToString();
     }
 

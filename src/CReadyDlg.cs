@@ -90,12 +90,7 @@ public class CReadyDlg : CDialogUI
     // Use this for initialization
     void Start()
     {
-        // The list built here is discarded; SetStoreInfo returns a new one.
-        List<CAssStore> storeInfo = new List<CAssStore>();
-
-        storeInfo = SetStoreInfo();
-
-        SetItemPrice(storeInfo);
+        SetItemPrice(SetStoreInfo());
     }
 
     public void SetPetImg()
@@ -125,23 +120,18 @@ public class CReadyDlg : CDialogUI
     private List<CAssStore> SetStoreInfo()
     {
         List<CAssStore> storeInfo = new List<CAssStore>();
-        CAssStore tempStore = null;
 
         // m_Toggles[0]
-        tempStore = CAssMgr.Inst.GetAssStore((int)ESTOREID.SCOREUP);
-        storeInfo.Add(tempStore);
+        storeInfo.Add(CAssMgr.Inst.GetAssStore((int)ESTOREID.SCOREUP));
 
         // m_Toggles[1]
-        tempStore = CAssMgr.Inst.GetAssStore((int)ESTOREID.COMBO10);
-        storeInfo.Add(tempStore);
+        storeInfo.Add(CAssMgr.Inst.GetAssStore((int)ESTOREID.COMBO10));
 
         // m_Toggles[2]
-        tempStore = CAssMgr.Inst.GetAssStore((int)ESTOREID.DEFENSE);
-        storeInfo.Add(tempStore);
+        storeInfo.Add(CAssMgr.Inst.GetAssStore((int)ESTOREID.DEFENSE));
 
         // m_Toggles[3]
-        tempStore = CAssMgr.Inst.GetAssStore((int)ESTOREID.KEEPCOMBO);
-        storeInfo.Add(tempStore);
+        storeInfo.Add(CAssMgr.Inst.GetAssStore((int)ESTOREID.KEEPCOMBO));
 
         return storeInfo;
     }

@@ -65,8 +65,7 @@ public class CResultContinueDlg : CDialogUI
 		CloseUI();
 
 		int cash = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash;
-		int nItemStringId = (int)CAssMgr.EASSET_SHOP_ID.CONTINUE;
-		CAssStore kAssStore = CSingletonObj<CAssMgr>.Inst.GetAssStore (nItemStringId);
+		CAssStore kAssStore = CSingletonObj<CAssMgr>.Inst.GetAssStore ((int)CAssMgr.EASSET_SHOP_ID.CONTINUE);
 
 		// 원인 제공자 리다이렉트
 		CGameScene kGameScene = CSingletonObj<CGameMgr>.Inst.GetGameScene();

@@ -140,8 +140,6 @@ public class CResultSuccessDlg : CDialogUI
         CSingletonObj<CGameMgr>.Inst.SaveInfo.SetCurStageScore(nScore, nHeartGrade);
         CSingletonObj<CGameMgr>.Inst.SendToServer_GameResult();
 
-        int curStage = CSingletonObj<CGameMgr>.Inst.GameInfo.CurStageIdx;
-
         try
         {
 
@@ -239,8 +237,7 @@ public class CResultSuccessDlg : CDialogUI
             CSingletonObj<CGameMgr>.Inst.SaveInfo.SetLastStage(nCurStage);
         }
 
-        int calc = nCurStage % nMaxStage;
-        if (calc == 0)
+        if (nCurStage % nMaxStage == 0)
         {
             OnBnClicked_Exit();
         }

@@ -231,8 +231,6 @@ public class CServerAdapter
     // 펫 초기화 설정.
     void SetInitGameData_Pet(JsonData json)
     {
-        CSaveInfo info = CSingletonObj<CGameMgr>.Inst.SaveInfo;
-
         try
         {
 
@@ -762,8 +760,6 @@ public class CServerAdapter
 	
 	void SetInitBuyPetInfo(JsonData json)
 	{
-		CSaveInfo info = CSingletonObj<CGameMgr>.Inst.SaveInfo;
-		
 		try 
 		{
       
@@ -919,8 +915,6 @@ public class CServerAdapter
 	
 	void SetInitBuyItemInfo(JsonData json)
 	{
-		CSaveInfo info = CSingletonObj<CGameMgr>.Inst.SaveInfo;
-		
 		try 
 		{
             int iBuyType = Convert.ToInt32(json["buytype"].ToString());
@@ -1045,8 +1039,6 @@ public class CServerAdapter
 	
 	void SetInitApInfo( JsonData json )
 	{
-		CSaveInfo info = CSingletonObj<CGameMgr>.Inst.SaveInfo;
-		
 		try 
 		{
 

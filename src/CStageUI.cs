@@ -72,8 +72,7 @@ public class CStageUI : CDialogUI
         CSingleton<CSoundMgr>.Inst.SetSFX(30);
 
         int nLastInfoNum = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listStageInfo.Count + 1;
-        CStageInfo clickgo = go.GetComponent<CStageInfo>();
-        m_kStageInfo.m_nStageNum = clickgo.GetStageIdx();
+        m_kStageInfo.m_nStageNum = go.GetComponent<CStageInfo>().GetStageIdx();
 
         if (m_kStageInfo.m_nStageNum == 999)
         {

@@ -71,8 +71,7 @@ public class CTutorialDlg : CDialogUI
             m_ImgObj = null;
         }
         
-        UnityEngine.Object work = Resources.Load("Spine/Tutorial/PfTutorial", typeof(Transform) );
-        Transform prefab = work as Transform;		
+        Transform prefab = Resources.Load("Spine/Tutorial/PfTutorial", typeof(Transform) ) as Transform;
         #region [CSpineEffect 생성]
         m_ImgObj = _DEF.CreateNguiTPrefab( prefab, m_Parent, new Vector3(0,90,0) );
         m_ImgObj.name = m_iPageIdx.ToString();

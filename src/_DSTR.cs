@@ -24,8 +24,7 @@ public static class _DSTR
         {
             if( s != string.Empty )
             {			
-                int a = System.Convert.ToInt32(s);
-                kOut.Add(a);
+                kOut.Add(System.Convert.ToInt32(s));
             }
         }	
         
@@ -43,8 +42,7 @@ public static class _DSTR
         {
             if( s != string.Empty )
             {			
-                float a = (float)System.Convert.ToDouble(s);
-                kOut.Add(a);
+                kOut.Add((float)System.Convert.ToDouble(s));
             }
         }	
         
