@@ -11,7 +11,7 @@ public class CAdvertiseUI : CDialogUI
 	private int m_nReward = 0;
 	//------------------------------------------------------------------------------
 	//애드
-	public void InitAdState( string name, ref CLocalSave.LocalDate date )
+	public void InitAdState( string sBtnSprite, ref CLocalSave.LocalDate date )
 	{
 		int nSubTime = 0;
 		
@@ -24,11 +24,11 @@ public class CAdvertiseUI : CDialogUI
 
 		if(nYear > 0)
 		{
-			ReleaseAD( name, ref date );
+			ReleaseAD( sBtnSprite, ref date );
 		}
 		else if(nMonth > 0)
 		{
-			ReleaseAD( name, ref date );
+			ReleaseAD( sBtnSprite, ref date );
 		}
 		else
 		{
@@ -38,17 +38,17 @@ public class CAdvertiseUI : CDialogUI
 			if(nSubTime > 0)
 			{
 				date.Time = nSubTime;
-				StartAD( name, ref date );
+				StartAD( sBtnSprite, ref date );
 			}
 			else
 			{
-				ReleaseAD( name, ref date );
+				ReleaseAD( sBtnSprite, ref date );
 			}
 		}
 	}
 	//------------------------------------------------------------------------------
 	// 광고 타이머
-	public void CalculateAdTime( string name, ref CLocalSave.LocalDate date )
+	public void CalculateAdTime( string sBtnSprite, ref CLocalSave.LocalDate date )
 	{
 		if(m_isTime)
 		{
@@ -61,18 +61,18 @@ public class CAdvertiseUI : CDialogUI
 			m_txtTime.text = _DEF.CalculTime( date.Time );
 			if(date.Time <= 0)
 			{
-				ReleaseAD( name, ref date );
+				ReleaseAD( sBtnSprite, ref date );
 			}
 		}
 	}
 	//------------------------------------------------------------------------------
-	public void StartAD( string name, ref CLocalSave.LocalDate date )
+	public void StartAD( string sBtnSprite, ref CLocalSave.LocalDate date )
 	{
 		m_isTime = true;
 		m_fDelay = 0f;
 		m_txtTime.gameObject.SetActive( true );
 		m_txtFree.gameObject.SetActive( false );
-		ChangeButtonImg( name );
+		ChangeButtonImg( sBtnSprite );
 		if(date.Time == 0)
 		{
 			date.Time = 15 * 60;
@@ -81,26 +81,26 @@ public class CAdvertiseUI : CDialogUI
 		CSingleton<CLocalSave>.Inst.Save();
 	}
 	//------------------------------------------------------------------------------
-	public void ReleaseAD( string name, ref CLocalSave.LocalDate date )
+	public void ReleaseAD( string sBtnSprite, ref CLocalSave.LocalDate date )
 	{
 		m_isTime = false;
 		date.Time = 0;
 		m_txtTime.gameObject.SetActive( false );
 		m_txtFree.gameObject.SetActive( true );
-		ChangeButtonImg( name );
+		ChangeButtonImg( sBtnSprite );
 		
 		CSingleton<CLocalSave>.Inst.Save();
 	}
 	//------------------------------------------------------------------------------
-	public void ChangeButtonImg( string name )
+	public void ChangeButtonImg( string sBtnSprite )
 	{
 		if(m_isTime)
 		{
-			_DEF.ChangeUIButtons( transform, name + "_1" );
+			_DEF.ChangeUIButtons( transform, sBtnSprite + "_1" );
 		}
 		else
 		{
-			_DEF.ChangeUIButtons( transform, name );
+			_DEF.ChangeUIButtons( transform, sBtnSprite );
 		}
 	}
 	//------------------------------------------------------------------------------

@@ -21,7 +21,7 @@ public class CApUI : CDialogUI
 	private int m_iItemId;
 
 	private List<CAssStore> kUseStoreInfos = new List<CAssStore>();
-	private int m_nStoreList = 0;
+	private int m_nStoreCount = 0;
 
 	private Transform m_MsgBox1 = null;
 	private Transform m_MsgBox2 = null;
@@ -34,7 +34,7 @@ public class CApUI : CDialogUI
 			_DEF.SetBtnListener( m_listBtnAp[i].gameObject, ClickAp );
 		}
 
-		m_nStoreList = CSingletonObj<CAssMgr>.Inst.GetAssetInfoSize( CAssBase.ETYPE.ESTORE );
+		m_nStoreCount = CSingletonObj<CAssMgr>.Inst.GetAssetInfoSize( CAssBase.ETYPE.ESTORE );
 
 		SetApInfo ();
 	}
@@ -46,7 +46,7 @@ public class CApUI : CDialogUI
 
 	private void SetApInfo() {
 
-		for (int i = 0; i < m_nStoreList; i++) {
+		for (int i = 0; i < m_nStoreCount; i++) {
 			CAssStore kInfo = CSingletonObj<CAssMgr>.Inst.GetAssStore( i + 1 );
 			if (kInfo.m_nUsePlace == 5) {
 				kUseStoreInfos.Add( kInfo );

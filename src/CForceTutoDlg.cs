@@ -30,7 +30,7 @@ public class CForceTutoDlg : CDialogUI
     public void SetInfo()
     {
         // Tutorial asset IDs start at 1 while m_iCount starts at 0.
-        int _idx = m_iCount + 1;
+        int iForceTutoId = m_iCount + 1;
 
         if (m_Gap.gameObject.activeInHierarchy == true)
             m_Gap.gameObject.SetActive(false);
@@ -38,7 +38,7 @@ public class CForceTutoDlg : CDialogUI
         if (m_Tutorials[m_iCount].gameObject.activeInHierarchy == false)
             m_Tutorials[m_iCount].gameObject.SetActive(true);
 
-        CAssForceTuto kAssForceTuto = CSingletonObj<CAssMgr>.Inst.GetAssForceTuto(_idx);
+        CAssForceTuto kAssForceTuto = CSingletonObj<CAssMgr>.Inst.GetAssForceTuto(iForceTutoId);
         m_Tutorials[m_iCount].FindChild("Center/Lt").GetComponent<UILabel>().text = _STR.GetString(kAssForceTuto.m_iDescStringId);
     }
 

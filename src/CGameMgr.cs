@@ -276,11 +276,11 @@ public class CGameMgr : CSingletonObj<CGameMgr>
     /// </summary>
     public bool OnUsedItem_TreasureBox(CItem kItem)
     {
-        CItem kAssItemKey = MissionInfo.GetFieldSaveItem(11);
-        if( kAssItemKey != null && kAssItemKey.m_nCount >= 1)
+        CItem kKeyItem = MissionInfo.GetFieldSaveItem(11);
+        if( kKeyItem != null && kKeyItem.m_nCount >= 1)
         {
             MissionInfo.AddMissionValue((int)CAssMissionCondition.ETYPE.eOpenBox, 1);
-            kAssItemKey.m_nCount--;
+            kKeyItem.m_nCount--;
 
             GameInfo.RemoveFieldItem(kItem);
             return true;

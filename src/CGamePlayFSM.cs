@@ -112,10 +112,10 @@ public class CGamePlayFSM : CFSM
             m_kGameScene = ((GameObject)m_objParent).GetComponent<CGameScene>();
         }
 
-        public void MakeState(int iAniIndex, PFNSTATE pEnter, PFNSTATE pUpdate, PFNSTATE pExit)
+        public void MakeState(int iStateIndex, PFNSTATE pEnter, PFNSTATE pUpdate, PFNSTATE pExit)
         {
             if (m_kFsm != null)
-                m_kFsm.MakeState(iAniIndex, pEnter, pUpdate, pExit);
+                m_kFsm.MakeState(iStateIndex, pEnter, pUpdate, pExit);
         }
 
         public void SetState(int iState)
@@ -132,9 +132,9 @@ public class CGamePlayFSM : CFSM
 
         }
 
-        public override void Init(CFSM state, object parent)
+        public override void Init(CFSM fsm, object parent)
         {
-            base.Init(state, parent);
+            base.Init(fsm, parent);
 
             MakeState((int)EPLAYSTATE.eREADY, onEnter, onUpdate, onExit);
         }
@@ -205,9 +205,9 @@ public class CGamePlayFSM : CFSM
 
         }
 
-        public override void Init(CFSM state, object parent)
+        public override void Init(CFSM fsm, object parent)
         {
-            base.Init(state, parent);
+            base.Init(fsm, parent);
 
             MakeState((int)EPLAYSTATE.eGAMMING, onEnter, onUpdate, onExit);
         }
@@ -235,9 +235,9 @@ public class CGamePlayFSM : CFSM
 
         }
 
-        public override void Init(CFSM state, object parent)
+        public override void Init(CFSM fsm, object parent)
         {
-            base.Init(state, parent);
+            base.Init(fsm, parent);
 
             MakeState((int)EPLAYSTATE.eERSULT, onEnter, onUpdate, onExit);
         }

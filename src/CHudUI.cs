@@ -86,15 +86,15 @@ public class CHudUI : CBaseUI
         m_AniReayStart.Show(IsVisible: true);
     }
 
-    public string GetHeartGradeImageName (int iGrage )
+    public string GetHeartGradeImageName (int iGrade )
     {
         string sImage   = string.Empty;
 
         // Grades 2 and 3 have their own image; any other value, 0 and negatives included, gets the
         // grade 1 heart.
-        if (iGrage == 2)
+        if (iGrade == 2)
             sImage      = "Heart1_2";
-        else if (iGrage == 3)
+        else if (iGrade == 3)
             sImage      = "Heart1_3";
         else
             sImage      = "Heart1_1";
@@ -133,8 +133,8 @@ public class CHudUI : CBaseUI
 
     public void PrintStage ()
     {
-        int iStateId = CSingletonObj<CGameMgr>.Inst.GameInfo.CurStageIdx;
-        m_textStage.text = "STAGE " + iStateId.ToString();
+        int iStageIdx = CSingletonObj<CGameMgr>.Inst.GameInfo.CurStageIdx;
+        m_textStage.text = "STAGE " + iStageIdx.ToString();
     }
 
     public void OnToggleClicked_Pause()
@@ -274,7 +274,7 @@ public class CHudUI : CBaseUI
         // After the delay the play state moves to GAME_PLAY; a pause does not hold this back
         // unless the time scale is changed.
         yield return new WaitForSeconds(delay);
-        CGameScene          m_kGameScene    = CSingletonObj<CGameMgr>.Inst.GetGameScene();
-        m_kGameScene.GamePlayFSM.SetState((int)CGamePlayFSM.EPLAYSTATE.eGAMMING);
+        CGameScene          kGameScene    = CSingletonObj<CGameMgr>.Inst.GetGameScene();
+        kGameScene.GamePlayFSM.SetState((int)CGamePlayFSM.EPLAYSTATE.eGAMMING);
     }
 }

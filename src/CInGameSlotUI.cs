@@ -105,9 +105,9 @@ public class CInGameSlotUI : MonoBehaviour {
             return false;
         }
 
-        CItemSlotUI     kBeforeSlotUI   = m_kSlotUIs[iUnCheckSlot];
+        CItemSlotUI     kUnCheckSlotUI   = m_kSlotUIs[iUnCheckSlot];
         // The other slot is always cleared, so two slots are never checked together.
-        kBeforeSlotUI.SetChecked(false);
+        kUnCheckSlotUI.SetChecked(false);
 
         if (kSlotUI.IsChecked() == false)
             iSlot       = 0;

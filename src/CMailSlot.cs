@@ -25,15 +25,15 @@ public class CMailSlot : CDialogUI {
 		int nCount = 0;
 
 		for (int i = 0; i < m_nListMax; i++) {
-			GameObject temp = null;
+			GameObject goSlot = null;
 			if( nCount == 0 ) {
-				temp = _DEF.CreateNGUIPrefab( m_PfGoldSlot, m_Parent.gameObject, new Vector3( 0.0f, 0.0f, 0.0f ) );
+				goSlot = _DEF.CreateNGUIPrefab( m_PfGoldSlot, m_Parent.gameObject, new Vector3( 0.0f, 0.0f, 0.0f ) );
 			} else if( nCount == 1 ) {
-				temp = _DEF.CreateNGUIPrefab( m_PfCashSlot, m_Parent.gameObject, new Vector3( 0.0f, 0.0f, 0.0f ) );
+				goSlot = _DEF.CreateNGUIPrefab( m_PfCashSlot, m_Parent.gameObject, new Vector3( 0.0f, 0.0f, 0.0f ) );
 			} else if( nCount == 2 ) {
-				temp = _DEF.CreateNGUIPrefab( m_PfCommonSlot, m_Parent.gameObject, new Vector3( 0.0f, 0.0f, 0.0f ) );
+				goSlot = _DEF.CreateNGUIPrefab( m_PfCommonSlot, m_Parent.gameObject, new Vector3( 0.0f, 0.0f, 0.0f ) );
 			}
-			m_MailLists.Add( temp );
+			m_MailLists.Add( goSlot );
 		}
 	}
 

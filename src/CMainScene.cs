@@ -85,7 +85,7 @@ public class CMainScene : CDialogUI
     /// </summary>
     private int m_iType = 0;
 
-    private List<Spine.Animation> m_kAniNames = new List<Spine.Animation>();
+    private List<Spine.Animation> m_kAnimations = new List<Spine.Animation>();
     private int m_nAnimationCount = 0;
 
     [SerializeField]
@@ -94,7 +94,7 @@ public class CMainScene : CDialogUI
     public CUnityIAPHelper m_kIAPHelper = null;
 
     /// <summary>
-    /// Index into m_kAniNames of the opening clip now shown. Each ClickOpening advances it by one.
+    /// Index into m_kAnimations of the opening clip now shown. Each ClickOpening advances it by one.
     /// </summary>
     private int m_iOpeningCount = 0;
 
@@ -265,7 +265,7 @@ public class CMainScene : CDialogUI
             Dictionary<string, Spine.Animation> dicAnimationList = m_kSpineEffect.GetAnimationList();
             foreach (KeyValuePair<string, Spine.Animation> anis in dicAnimationList)
             {
-                m_kAniNames.Add(anis.Value);
+                m_kAnimations.Add(anis.Value);
             }
             PlayOpening();
         }
@@ -280,7 +280,7 @@ public class CMainScene : CDialogUI
     {
         // After the last clip, the lock is released and the effect object is destroyed, so
         // ClickOpening must not be called again after that point.
-        if (m_kAniNames.Count <= m_iOpeningCount)
+        if (m_kAnimations.Count <= m_iOpeningCount)
         {
             CSingletonObj<CGameMgr>.Inst.IsClicked = false;
             m_kSpineEffect.Stop();
@@ -289,7 +289,7 @@ public class CMainScene : CDialogUI
         }
 
         // Each clip loops until the player clicks. ClickOpening is what moves to the next one.
-        m_kSpineEffect.PlayAnimation(m_kAniNames[m_iOpeningCount].name, true);
+        m_kSpineEffect.PlayAnimation(m_kAnimations[m_iOpeningCount].name, true);
         m_kSpineEffect.Show(true);
     }
     public void ClickOpening()
@@ -300,12 +300,12 @@ public class CMainScene : CDialogUI
 
     IEnumerator Delay(float delay)
     {
-        int nCount = m_kAniNames.Count;
+        int nCount = m_kAnimations.Count;
         for (int i = 0; i < nCount; ++i)
         {
-            m_kSpineEffect.PlayAnimation(m_kAniNames[i].name, false);
+            m_kSpineEffect.PlayAnimation(m_kAnimations[i].name, false);
             m_kSpineEffect.Show(true);
-            delay = m_kSpineEffect.GetAnimationLength(m_kAniNames[i].name);
+            delay = m_kSpineEffect.GetAnimationLength(m_kAnimations[i].name);
             yield return new WaitForSeconds(delay);
         }
     }

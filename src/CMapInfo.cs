@@ -86,7 +86,7 @@ public class CMapInfo
 		m_listTile.Clear();
 
 		m_kMineIds.Clear ();
-		List<int> MineList = MakeMineList( nMineCount, xSize, ySize );
+		List<int> kTileTypes = MakeMineList( nMineCount, xSize, ySize );
 		for( int iY=0; iY<ySize; ++iY )
 		{
 			CTileNo[] pTiles = new CTileNo[xSize];
@@ -98,7 +98,7 @@ public class CMapInfo
 				pTiles[iX] = new CTileNo();
 				pTiles[iX].SetTileNo(iX, iY, iTile );
 				pTiles[iX].TileState = (int)CTileNo.ETILESTATE.eClosed;
-				pTiles[iX].TileType = MineList[iTile];
+				pTiles[iX].TileType = kTileTypes[iTile];
 				if(pTiles[iX].TileType == (int)CTileNo.ETILETYPE.eMine)
 					m_kMineIds.Add(iTile);
 			}				
@@ -189,24 +189,24 @@ public class CMapInfo
 	// 0:Normal타일, 1:지뢰타일, 2:벽
 	private List<int> MakeMineList( int nMakeNum, int xSize, int ySize )
 	{
-		List<int> kVtTempList = new List<int>();
-		List<int> kVtMasterList = new List<int>();
+		List<int> kMineTiles = new List<int>();
+		List<int> kTileTypes = new List<int>();
 		int nMaxCount = xSize * ySize;
 		int nCreateCount = 0;
 
 		if (CSingletonObj<CGameMgr>.Inst.GameInfo.IsForceTuto == true) {
 			for (int i = 0; i < CSingletonObj<CGameMgr>.Inst.m_ForceTutorials.Count; i++) {
-				kVtTempList.Add (CSingletonObj<CGameMgr>.Inst.m_ForceTutorials [i]);
+				kMineTiles.Add (CSingletonObj<CGameMgr>.Inst.m_ForceTutorials [i]);
 			}
 			for (int j = 0; j < ySize; ++j) {
 				for (int k = 0; k < xSize; ++k) {
 					int index = j * xSize + k;
-					kVtMasterList.Add ((int)CTileNo.ETILETYPE.eNormal);
-					for (int l = 0; l < kVtTempList.Count; ++l) {
-						if (index == kVtTempList [l]) {
-							kVtMasterList [index] = (int)CTileNo.ETILETYPE.eMine;
+					kTileTypes.Add ((int)CTileNo.ETILETYPE.eNormal);
+					for (int l = 0; l < kMineTiles.Count; ++l) {
+						if (index == kMineTiles [l]) {
+							kTileTypes [index] = (int)CTileNo.ETILETYPE.eMine;
 						} else if (IsWall (index)) {
-							kVtMasterList [index] = (int)CTileNo.ETILETYPE.eWall;
+							kTileTypes [index] = (int)CTileNo.ETILETYPE.eWall;
 						}
 					}
 				}
@@ -220,14 +220,14 @@ public class CMapInfo
 					// No Make
 				} else {
 					bool bOverlap = false;
-					for (int i = 0; i < kVtTempList.Count; ++i) {
-						if (kVtTempList [i] == nRand) {
+					for (int i = 0; i < kMineTiles.Count; ++i) {
+						if (kMineTiles [i] == nRand) {
 							bOverlap = true;
 							break;
 						}
 					}
 					if (!bOverlap) {
-						kVtTempList.Add (nRand);
+						kMineTiles.Add (nRand);
 						++nCreateCount;
 					}
 				}
@@ -235,23 +235,23 @@ public class CMapInfo
 			for (int i = 0; i < ySize; ++i) {
 				for (int j = 0; j < xSize; ++j) {
 					int index = i * xSize + j;
-					kVtMasterList.Add ((int)CTileNo.ETILETYPE.eNormal);
+					kTileTypes.Add ((int)CTileNo.ETILETYPE.eNormal);
 					if (IsWall (index))
-						kVtMasterList [index] = (int)CTileNo.ETILETYPE.eWall;
-					for (int k = 0; k < kVtTempList.Count; ++k) {
+						kTileTypes [index] = (int)CTileNo.ETILETYPE.eWall;
+					for (int k = 0; k < kMineTiles.Count; ++k) {
 						// A tile that is both a wall and a listed mine ends up as whichever check
 						// the last list entry hits.
-						if (index == kVtTempList [k]) {
-							kVtMasterList [index] = (int)CTileNo.ETILETYPE.eMine;
+						if (index == kMineTiles [k]) {
+							kTileTypes [index] = (int)CTileNo.ETILETYPE.eMine;
 						} else if (IsWall (index)) {
-							kVtMasterList [index] = (int)CTileNo.ETILETYPE.eWall;
+							kTileTypes [index] = (int)CTileNo.ETILETYPE.eWall;
 						}
 					}
 				}
 			}
 		}
 
-		return kVtMasterList;
+		return kTileTypes;
 	}
 
 	/// <summary>
@@ -433,7 +433,7 @@ public class CMapInfo
 	/// Chord action: expands only when the number of flagged neighbours equals the tile's mine
 	/// count, and returns true otherwise. A false result means an unflagged mine was hit.
 	/// </summary>
-	public bool DoCrashTileBlockInFalg( CTileNo kTileNo, ref List<CTileNo> rCrashedTiles )
+	public bool DoCrashTileBlockInFlag( CTileNo kTileNo, ref List<CTileNo> rCrashedTiles )
 	{
 		List<CTileNo> kTileNoList = GetTileInfoInArround (kTileNo.m_x, kTileNo.m_y);
 		int nFlagCount = 0;

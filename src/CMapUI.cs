@@ -400,7 +400,7 @@ public class CMapUI : CSimpleScrollUI
 		PrintTileAll();
 		m_kGameScene.HudUI.PrintFlagCount();
 
-		bool bMissionResetType = false;
+		bool bSkipFlagAni = false;
 		CMissionInfo kMissionInfo = CSingletonObj<CGameMgr>.Inst.MissionInfo;
 		if(kMissionInfo.IsMissionType(CAssMission.EMISSIONTYPE.eSelfFlag))
 		{
@@ -409,18 +409,18 @@ public class CMapUI : CSimpleScrollUI
 				CItem kTempItem = kMissionInfo.m_kFieldSaveItems[CMissionInfo.DITEMID_FLAG];
 				if(kTempItem != null && kTempItem.m_nCount < 0)
 				{
-					bMissionResetType = true;
+					bSkipFlagAni = true;
 				}
 			}
 		}
 
         if (kTileUI.TileInfo.TileType == (int)CTileNo.ETILETYPE.eWall)
 		{
-			bMissionResetType = true;
+			bSkipFlagAni = true;
 		}
 
 		//에니메이션
-		if(!bMissionResetType && bDrawStick)
+		if(!bSkipFlagAni && bDrawStick)
 		{
 			kTileUI.PlayFlagAnimation(bStick);
 		}
@@ -499,7 +499,7 @@ public class CMapUI : CSimpleScrollUI
 			List<CTileNo> listCrashedTileNos = new List<CTileNo>();
 			// A false result means a mine was hit while opening around a numbered tile. The shield
 			// path returns false, and the touch count and score are left unchanged.
-			if(!CSingletonObj<CGameMgr>.Inst.MapInfo.DoCrashTileBlockInFalg(kTileNo, ref listCrashedTileNos))
+			if(!CSingletonObj<CGameMgr>.Inst.MapInfo.DoCrashTileBlockInFlag(kTileNo, ref listCrashedTileNos))
 			{
 				if(!OnTileClickEmptyed_MineClicked(kTileNo, ref listCrashedTileNos))
 				{

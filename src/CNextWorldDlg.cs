@@ -132,8 +132,8 @@ public class CNextWorldDlg : CDialogUI
 
         if (go.name == "BtnOk")
         {
-            int nTempCash = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash - 800;
-            if (nTempCash < 0)
+            int nCashLeft = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash - 800;
+            if (nCashLeft < 0)
             {
                 string text = _STR.GetString(261); // 보유 Token이 부족합니다.
                 m_MsgBox2 = _DEF.CreateMsgBox((int)EMSGBOXTYPE.EQUIP, text, CSingletonObj<CGameMgr>.Inst.GetMainScene().transform, ClickMsgBox2);

@@ -152,19 +152,19 @@ public class CReadyDlg : CDialogUI
     /// </summary>
     private void SetItemCount(int eType, int iItemId, int countType)
     {
-        List<CItem> tempItemList = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listItem;
-        for (int i = 0; i < tempItemList.Count; ++i)
+        List<CItem> kItemList = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listItem;
+        for (int i = 0; i < kItemList.Count; ++i)
         {
-            if (tempItemList[i].m_iID == iItemId)
+            if (kItemList[i].m_iID == iItemId)
             {
                 switch (countType)
                 {
                     case 1:
-                        tempItemList[i].m_nCount--;
+                        kItemList[i].m_nCount--;
                         break;
 
                     case 2:
-                        tempItemList[i].m_nCount++;
+                        kItemList[i].m_nCount++;
                         break;
                 }
             }
@@ -368,34 +368,34 @@ public class CReadyDlg : CDialogUI
             return;
         }
 
-        bool isTrue = false;            // Result Value
-        int nCount = 0;                 // Saving Item Arry Num
+        bool bHasItem = false;            // Result Value
+        int iItemIdx = 0;                 // Saving Item Arry Num
 
         CAssStore assStore = CAssMgr.Inst.GetAssStore(iStoreId);
-        List<CItem> tempItemList = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listItem;
+        List<CItem> kItemList = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listItem;
         // If several entries match, the last one with a positive count wins; unselecting a booster
         // taken from stock finds its entry even when that took the last one.
-        for (int i = 0; i < tempItemList.Count; ++i)
+        for (int i = 0; i < kItemList.Count; ++i)
         {
-            if (tempItemList[i].m_iID == assStore.m_nItemId && (tempItemList[i].m_nCount > 0 || nBeforeKeepCount[nToggleNum] != nLastKeepCount[nToggleNum]))
+            if (kItemList[i].m_iID == assStore.m_nItemId && (kItemList[i].m_nCount > 0 || nBeforeKeepCount[nToggleNum] != nLastKeepCount[nToggleNum]))
             {
-                nCount = i;
-                isTrue = true;
+                iItemIdx = i;
+                bHasItem = true;
             }
         }
 
         // OnOff 설정
         if (!m_Toggles[nToggleNum].value)     // OnOff False
         {
-            if (isTrue)                        // CheckItem True
+            if (bHasItem)                        // CheckItem True
             {
                 // Not Buy Condition
                 if (nBeforeKeepCount[nToggleNum] != nLastKeepCount[nToggleNum])
                 {
                     // +1 Set Item Count
-                    CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listItem[nCount].m_nCount += 1;
+                    CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listItem[iItemIdx].m_nCount += 1;
 
-                    nLastKeepCount[nToggleNum] = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listItem[nCount].m_nCount;
+                    nLastKeepCount[nToggleNum] = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listItem[iItemIdx].m_nCount;
 
                     // A single entry is assumed to be this booster's and the whole list is
                     // cleared.
@@ -455,15 +455,15 @@ public class CReadyDlg : CDialogUI
         else
         {
             // OnOFFTrue - item Have 여부 확인
-            if (isTrue)
+            if (bHasItem)
             {
                 // Counts are recorded around the decrement; e.g. owning 3 gives Before 3 and Last
                 // 2, which the unselect branch later uses.
-                nBeforeKeepCount[nToggleNum] = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listItem[nCount].m_nCount;
+                nBeforeKeepCount[nToggleNum] = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listItem[iItemIdx].m_nCount;
 
                 // -1 Set Item Count
-                CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listItem[nCount].m_nCount -= 1;
-                nLastKeepCount[nToggleNum] = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listItem[nCount].m_nCount;
+                CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listItem[iItemIdx].m_nCount -= 1;
+                nLastKeepCount[nToggleNum] = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listItem[iItemIdx].m_nCount;
 
                 // ItemId, Count
                 CItem tempItem = new CItem(assStore.m_nItemId, 1, -1);
@@ -475,9 +475,9 @@ public class CReadyDlg : CDialogUI
             // Buy Item
             else
             {
-                int nRefineMoney = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nGameMoney - assStore.m_nPrice;
+                int nMoneyLeft = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nGameMoney - assStore.m_nPrice;
                 // Exact change is allowed: price 100 with 100 coins leaves 0.
-                if (nRefineMoney >= 0)
+                if (nMoneyLeft >= 0)
                 {
                     // Buy Check
                     isBuy[nToggleNum] = true;
@@ -488,7 +488,7 @@ public class CReadyDlg : CDialogUI
                     CSingletonObj<CGameMgr>.Inst.GameInfo.m_kOutItems.Add(tempItem);
 
                     // Set Money
-                    CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nGameMoney = nRefineMoney;
+                    CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nGameMoney = nMoneyLeft;
                     m_FuncMoney();
                 }
                 else

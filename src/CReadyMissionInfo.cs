@@ -42,14 +42,14 @@ public class CReadyMissionInfo : MonoBehaviour
 
             m_txtMissionInfos[0].text = _STR.GetString(assMission.m_nDescStringId);
 
-            string tempStr;
-            tempStr = assMission.m_sMissionIconName1;
-            if (tempStr == numName || tempStr == completeName)
+            string sIconName;
+            sIconName = assMission.m_sMissionIconName1;
+            if (sIconName == numName || sIconName == completeName)
             {
                 m_txtMissions1[0].gameObject.SetActive(true);
                 m_txtMissions1[1].gameObject.SetActive(false);
                 
-                m_sprMission1.spriteName = tempStr;
+                m_sprMission1.spriteName = sIconName;
                 m_txtMissions1[0].text = assMission.m_kConditionValues[0].ToString();
             }
             else
@@ -57,7 +57,7 @@ public class CReadyMissionInfo : MonoBehaviour
                 m_txtMissions1[0].gameObject.SetActive(false);
                 m_txtMissions1[1].gameObject.SetActive(true);
                 
-                m_sprMission1.spriteName = tempStr;
+                m_sprMission1.spriteName = sIconName;
                 m_txtMissions1[1].text = assMission.m_kConditionValues[0].ToString();
             }
         }
@@ -71,14 +71,14 @@ public class CReadyMissionInfo : MonoBehaviour
             // that stays.
             m_sprMissions2[1].spriteName = assMission.m_sMissionIconName2;
 
-            string tempStr;
-            tempStr = assMission.m_sMissionIconName1;
-            if (tempStr == numName || tempStr == completeName)
+            string sIconName;
+            sIconName = assMission.m_sMissionIconName1;
+            if (sIconName == numName || sIconName == completeName)
             {
                 m_txtMissions2[0].gameObject.SetActive(true);
                 m_txtMissions2[1].gameObject.SetActive(false);
                 
-                m_sprMissions2[0].spriteName = tempStr;
+                m_sprMissions2[0].spriteName = sIconName;
                 m_txtMissions2[0].text = assMission.m_kConditionValues[0].ToString();
             }
             else
@@ -86,19 +86,19 @@ public class CReadyMissionInfo : MonoBehaviour
                 m_txtMissions2[0].gameObject.SetActive(false);
                 m_txtMissions2[1].gameObject.SetActive(true);
                 
-                m_sprMissions2[0].spriteName = tempStr;
+                m_sprMissions2[0].spriteName = sIconName;
                 m_txtMissions2[1].text = assMission.m_kConditionValues[0].ToString();
             }
 
             // Second condition uses label slots 2 and 3, so m_txtMissions2 needs at least four
             // entries.
-            tempStr = assMission.m_sMissionIconName2;
-            if (tempStr == numName || tempStr == completeName)
+            sIconName = assMission.m_sMissionIconName2;
+            if (sIconName == numName || sIconName == completeName)
             {
                 m_txtMissions2[2].gameObject.SetActive(true);
                 m_txtMissions2[3].gameObject.SetActive(false);
 
-                m_sprMissions2[1].spriteName = tempStr;
+                m_sprMissions2[1].spriteName = sIconName;
                 m_txtMissions2[2].text = assMission.m_kConditionValues[1].ToString();
             }
             else
@@ -106,7 +106,7 @@ public class CReadyMissionInfo : MonoBehaviour
                 m_txtMissions2[2].gameObject.SetActive(false);
                 m_txtMissions2[3].gameObject.SetActive(true);
 
-                m_sprMissions2[1].spriteName = tempStr;
+                m_sprMissions2[1].spriteName = sIconName;
                 m_txtMissions2[3].text = assMission.m_kConditionValues[1].ToString();
             }
         }

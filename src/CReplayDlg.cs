@@ -111,9 +111,9 @@ public class CReplayDlg : CDialogUI {
 
         for (int i = 0; i < m_iTutoIds.Count; ++i)
         {
-            CAssTutorial tempTuto = CAssMgr.Inst.GetAssTutorial(m_iTutoIds[i]);
-            m_iTutoStringIds.Add(tempTuto.m_iDescStringId);
-            m_TutoAniNames.Add(tempTuto.m_sAnimationName);
+            CAssTutorial kAssTutorial = CAssMgr.Inst.GetAssTutorial(m_iTutoIds[i]);
+            m_iTutoStringIds.Add(kAssTutorial.m_iDescStringId);
+            m_TutoAniNames.Add(kAssTutorial.m_sAnimationName);
         }
     }
 

@@ -97,21 +97,21 @@ public class CServerAdapter
         
         try
         {
-            JsonData jsonEquip = JsonMapper.ToObject(data);
+            JsonData json = JsonMapper.ToObject(data);
 
             // 결과
-            string sResult = jsonEquip["result"].ToString();
-            string sMessage = jsonEquip["message"].ToString();
+            string sResult = json["result"].ToString();
+            string sMessage = json["message"].ToString();
             nResult = Convert.ToInt32(sResult);
 
             if (nResult == 0)
             {
-                OnLoginConnect_OK(jsonEquip);
+                OnLoginConnect_OK(json);
                 return;
             }
             else if (nResult == 99)
             {
-                OnLogin_CreateAccount(jsonEquip);
+                OnLogin_CreateAccount(json);
                 return;
             }
 
@@ -188,17 +188,17 @@ public class CServerAdapter
             int iMemberCount = jsonMember.Count;
             for (int ii = 0; ii < iMemberCount; ii++)
             {
-                JsonData jsonMemtItem = jsonMember[ii];
-                string sLastStage = jsonMemtItem["laststage"].ToString();
-                string sGameMoney = jsonMemtItem["gamemoney"].ToString();
-                string sCash = jsonMemtItem["cash"].ToString();
-                string sNickName = jsonMemtItem["nickname"].ToString();
-                string sAp = jsonMemtItem["ap"].ToString();
-                string sPet = jsonMemtItem["selectedpet"].ToString();
-                string sScore = jsonMemtItem["score"].ToString();
+                JsonData jsonMemberItem = jsonMember[ii];
+                string sLastStage = jsonMemberItem["laststage"].ToString();
+                string sGameMoney = jsonMemberItem["gamemoney"].ToString();
+                string sCash = jsonMemberItem["cash"].ToString();
+                string sNickName = jsonMemberItem["nickname"].ToString();
+                string sAp = jsonMemberItem["ap"].ToString();
+                string sPet = jsonMemberItem["selectedpet"].ToString();
+                string sScore = jsonMemberItem["score"].ToString();
 
-                string sLastWorld = jsonMemtItem["lastworld"].ToString();
-                string sPurchaseCount = jsonMemtItem["purchasecount"].ToString();
+                string sLastWorld = jsonMemberItem["lastworld"].ToString();
+                string sPurchaseCount = jsonMemberItem["purchasecount"].ToString();
 
                 CSaveInfo info = CSingletonObj<CGameMgr>.Inst.SaveInfo;
 
@@ -309,11 +309,11 @@ public class CServerAdapter
             int iCount = jsonPost.Count;
             for (int ii = 0; ii < iCount; ii++)
             {
-                JsonData jsonMemtItem = jsonPost[ii];
-                string sPostType = jsonMemtItem["posttype"].ToString();
-                string sPostKey = jsonMemtItem["postkey"].ToString();
-                string sPostValue = jsonMemtItem["postvalue"].ToString();
-                string sReceiveDate = jsonMemtItem["receivedate"].ToString();
+                JsonData jsonPostItem = jsonPost[ii];
+                string sPostType = jsonPostItem["posttype"].ToString();
+                string sPostKey = jsonPostItem["postkey"].ToString();
+                string sPostValue = jsonPostItem["postvalue"].ToString();
+                string sReceiveDate = jsonPostItem["receivedate"].ToString();
 
                 int iPostType = Convert.ToInt32(sPostType);
                 int iPostKey = Convert.ToInt32(sPostKey);
@@ -347,11 +347,11 @@ public class CServerAdapter
             int iStageCount = jsonStage.Count;
             for (int ii = 0; ii < iStageCount; ii++)
             {
-                JsonData jsonItem = jsonStage[ii];
-                int iStage = Convert.ToInt32(jsonItem["stage"].ToString());
-                int iScore = Convert.ToInt32(jsonItem["score"].ToString());
-                int iHeart = Convert.ToInt32(jsonItem["hartgrade"].ToString());
-                int iWorld = Convert.ToInt32(jsonItem["worldid"].ToString());
+                JsonData jsonStageItem = jsonStage[ii];
+                int iStage = Convert.ToInt32(jsonStageItem["stage"].ToString());
+                int iScore = Convert.ToInt32(jsonStageItem["score"].ToString());
+                int iHeart = Convert.ToInt32(jsonStageItem["hartgrade"].ToString());
+                int iWorld = Convert.ToInt32(jsonStageItem["worldid"].ToString());
 
                 CSaveInfo.SStage stage = new CSaveInfo.SStage(iStage, iScore, iHeart);
                 stage.nWorldId = iWorld;
@@ -574,8 +574,8 @@ public class CServerAdapter
 
         System.Collections.Generic.Dictionary<string, string> dicPostData = new System.Collections.Generic.Dictionary<string, string>();
         dicPostData.Add("key",          info.SessionKey);
-        int iItemShopId = (int)ESHOPLOG.eStore;
-        dicPostData.Add("shoptype", iItemShopId.ToString());
+        int iShopType = (int)ESHOPLOG.eStore;
+        dicPostData.Add("shoptype", iShopType.ToString());
         dicPostData.Add("shopobjid",    iShopObjId.ToString());
         int nProxyCash = info.m_nCash;
         dicPostData.Add("cash", nProxyCash.ToString() );
@@ -767,13 +767,13 @@ public class CServerAdapter
             String sPetId = json["petid"].ToString();
 			String sSelectId = json["selectid"].ToString();
 
-			int uiUserCash = Convert.ToInt32(sUserCash);
+			int nUserCash = Convert.ToInt32(sUserCash);
 			int iPetId = Convert.ToInt32(sPetId);
-			int iSleetId = Convert.ToInt32(sSelectId);
+			int iSelectedPetId = Convert.ToInt32(sSelectId);
 			
-			CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash = uiUserCash;
+			CSingletonObj<CGameMgr>.Inst.SaveInfo.m_nCash = nUserCash;
 			CSingletonObj<CGameMgr>.Inst.SaveInfo.m_listPet.Add(iPetId);
-            CSingletonObj<CGameMgr>.Inst.SaveInfo.SetSelectedPetId(iSleetId);
+            CSingletonObj<CGameMgr>.Inst.SaveInfo.SetSelectedPetId(iSelectedPetId);
 						
 			CSingleton<CServerConn>.Inst.ReleaseEvent(OnResponse_PetBuy);			
 
@@ -798,9 +798,9 @@ public class CServerAdapter
 
         System.Collections.Generic.Dictionary<string, string> dicPostData = new System.Collections.Generic.Dictionary<string, string>();
         dicPostData.Add("key", info.SessionKey);
-        int iItemShopId = (int)ESHOPLOG.eStore;
+        int iShopType = (int)ESHOPLOG.eStore;
         
-        dicPostData.Add("shoptype", iItemShopId.ToString());
+        dicPostData.Add("shoptype", iShopType.ToString());
         dicPostData.Add("shopobjid", iItemId.ToString());
 
         if (buyType == 1)
@@ -1119,7 +1119,7 @@ public class CServerAdapter
 			// 정상
 			if (nResult == 0)
 			{
-				SetIntiWorldIdx( json );
+				SetInitWorldIdx( json );
 				CSingletonObj<CGameMgr>.Inst.m_IsAccessFailed = false;
 				return;
 			}
@@ -1139,7 +1139,7 @@ public class CServerAdapter
 		CSingleton<CServerConn>.Inst.ReleaseEvent(OnHttpResponse_MoveToNextWorld);
 	}
 	
-	public void SetIntiWorldIdx( JsonData json )
+	public void SetInitWorldIdx( JsonData json )
 	{
 		CSaveInfo info = CSingletonObj<CGameMgr>.Inst.SaveInfo;
 		
@@ -1277,7 +1277,7 @@ public class CServerAdapter
             // 정상
             if (nResult == 0)
             {
-                SetIntiRank(json);
+                SetInitRank(json);
                 CSingletonObj<CGameMgr>.Inst.m_IsAccessFailed = false;
                 return;
             }
@@ -1297,7 +1297,7 @@ public class CServerAdapter
         CSingleton<CServerConn>.Inst.ReleaseEvent(OnHttpResponse_RankList);
 	}
 
-    public void SetIntiRank(JsonData json)
+    public void SetInitRank(JsonData json)
     {
         CSaveInfo info = CSingletonObj<CGameMgr>.Inst.SaveInfo;
 

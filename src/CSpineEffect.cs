@@ -51,11 +51,11 @@ public class CSpineEffect : CBaseUI
 		// Timed auto-destroy only starts for a skeleton with exactly one animation.
 		if (nCount == 1)
 		{
-			StartAnimationFlag();
+			StartAutoDestroy();
 		}
 	}
 
-	private void StartAnimationFlag()
+	private void StartAutoDestroy()
 	{
 		// A looping animation never ends, so the timed destroy applies only to one-shot playback.
 		if (m_AutoDestroy == true && m_SkAnimation.loop == false)
@@ -84,9 +84,9 @@ public class CSpineEffect : CBaseUI
 	/// </summary>
 	public string GetFirstAnimationName()
 	{
-		foreach (KeyValuePair<string, Spine.Animation> animationName in m_listAnimation)
+		foreach (KeyValuePair<string, Spine.Animation> kAnimation in m_listAnimation)
 		{
-			return animationName.Key;
+			return kAnimation.Key;
 		}
 
 		return string.Empty;

@@ -12,8 +12,8 @@ public class CStageInfo : CDialogUI
     public void SetStageIdx()
     {
         int iWorld = CSingletonObj<CGameMgr>.Inst.SaveInfo.m_iNowWorld;
-        int nPlayerChapter = int.Parse(gameObject.name.Substring(5, 2));
-        m_nIdx = nPlayerChapter + ((int)CGameMgr.EINFO.eMAX_STAGE * (iWorld -1));
+        int nStageInWorld = int.Parse(gameObject.name.Substring(5, 2));
+        m_nIdx = nStageInWorld + ((int)CGameMgr.EINFO.eMAX_STAGE * (iWorld -1));
         if (CSingletonObj<CGameMgr>.Inst.SaveInfo.m_iLastStage % (int)CGameMgr.EINFO.eMAX_STAGE == 0)
         {
             if (CSingletonObj<CGameMgr>.Inst.SaveInfo.m_iLastStage == m_nIdx)

@@ -94,12 +94,12 @@ public class CUILabelNumberAni : MonoBehaviour
 		m_isStop = true;
 	}
 		
-	IEnumerator EnumFunc_Play( float fDelay)
+	IEnumerator EnumFunc_Play( float fPlayTime)
 	{
 		int nMax = m_listValue.Count;
 		// Each step waits the play time divided by the step count, e.g. 0.5 s over 10 steps is
 		// 0.05 s apiece.
-		float delay = fDelay/nMax;
+		float fStepDelay = fPlayTime/nMax;
 		int iCount = 0;
 		while ( iCount < nMax )
 		{
@@ -110,7 +110,7 @@ public class CUILabelNumberAni : MonoBehaviour
 				break;
 			}
 
-			yield return new WaitForSeconds( delay );
+			yield return new WaitForSeconds( fStepDelay );
 			try
 			{
 				m_txtLabel.text = m_listValue[iCount].ToString();

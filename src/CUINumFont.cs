@@ -122,9 +122,9 @@ public class CUINumFont : MonoBehaviour
         if ( m_Sprite != null)
         {
             // New digit objects do not get the template tint, so call this again after SetNumber.
-            foreach ( GameObject  tmp in m_objCurNums)
+            foreach ( GameObject  goNum in m_objCurNums)
             {
-                UISprite sprite = tmp.GetComponent<UISprite>();
+                UISprite sprite = goNum.GetComponent<UISprite>();
                 sprite.color = m_Sprite.color;
             }
         }
@@ -157,7 +157,7 @@ public class CUINumFont : MonoBehaviour
 			int nValue = System.Convert.ToInt32(strNum[i].ToString());
             lstNumber.Add(nValue);
 		}
-        float fStartX =0f ;
+        float fTotalWidth =0f ;
         float fCurX = 0f;
         for (int i = 0; i < lstNumber.Count; ++i)
         {
@@ -183,7 +183,7 @@ public class CUINumFont : MonoBehaviour
             fCurX = fCurX + sprite.width + m_NumSpace;
             newNumObj.SetActive(true);
 
-            fStartX = fStartX + sprite.width + m_NumSpace;
+            fTotalWidth = fTotalWidth + sprite.width + m_NumSpace;
         }
 
         // The template sprite only supplies atlas, size, depth and tint; it is hidden once digits
@@ -193,7 +193,7 @@ public class CUINumFont : MonoBehaviour
 
         // Drops the spacing after the last digit. Example: three digits 20 wide with spacing 2
         // give 3 × 22 − 2 = 64.
-        m_fTotalWidth = fStartX- m_NumSpace;
+        m_fTotalWidth = fTotalWidth- m_NumSpace;
     }
 
     /// <summary>
