@@ -239,12 +239,8 @@ public class CMapInfo
 					if (IsWall (index))
 						kTileTypes [index] = (int)CTileNo.ETILETYPE.eWall;
 					for (int k = 0; k < kMineTiles.Count; ++k) {
-						// A tile that is both a wall and a listed mine ends up as whichever check
-						// the last list entry hits.
 						if (index == kMineTiles [k]) {
 							kTileTypes [index] = (int)CTileNo.ETILETYPE.eMine;
-						} else if (IsWall (index)) {
-							kTileTypes [index] = (int)CTileNo.ETILETYPE.eWall;
 						}
 					}
 				}
